@@ -139,6 +139,9 @@ public class Player_Velocity_Limits : MonoBehaviour {
 			pushingBarrels = true;
 			hands.SendMessage("GoToPush", pushingBarrels);
 		}
+		if (collision.gameObject.GetComponent<WoodSmash>() != null){
+			collision.gameObject.SendMessage("BreakUp", collision.relativeVelocity);
+		}
 		if (inJump) {
 			if (Mathf.Abs(collision.contacts[0].normal.x) > .9f && !slidingUp) {
 				velocityOnWallHit.x = xForceAtJump;

@@ -66,8 +66,20 @@ namespace UnityEngine
 			T c = new T();
 			c.gameObject = this;
 			components.Add(c);
-			if (c is MonoBehaviour) Engine.toAwake.Add(c as MonoBehaviour);
+			if (c is MonoBehaviour) { Engine.toAwake.Add(c as MonoBehaviour); Serialized(c); }
 			return c;
+		}
+
+		// As Unity's serializer does, a script's public arrays, lists and strings start empty, not null.
+		static void Serialized(Component c)
+		{
+			foreach (FieldInfo f in c.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public))
+			{
+				if (f.GetValue(c) != null || f.FieldType.IsSubclassOf(typeof(Object))) continue;
+				if (f.FieldType.IsArray) f.SetValue(c, Array.CreateInstance(f.FieldType.GetElementType(), 0));
+				else if (f.FieldType == typeof(string)) f.SetValue(c, "");
+				else if (f.FieldType.IsGenericType && f.FieldType.GetGenericTypeDefinition() == typeof(List<>)) f.SetValue(c, Activator.CreateInstance(f.FieldType));
+			}
 		}
 
 		public T GetComponent<T>() where T : Component { return (T)GetComponent(typeof(T)); }
