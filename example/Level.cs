@@ -128,6 +128,10 @@ public class Level
 		l.pause.musicButton = Gui("MusicButton");
 		l.pause.mainMenuButtonSize = l.pause.restartButtonSize = l.pause.resumeButtonSize = new Vector2(200, 40);
 		l.pause.sfxButtonSize = l.pause.musicButtonSize = new Vector2(60, 40);
+		l.pause.musicOnTexture = l.pause.musicButton.texture = new Texture();
+		l.pause.sfxOnTexture = l.pause.sfxButton.texture = new Texture();
+		l.pause.musicOffTexture = new Texture();
+		l.pause.sfxOffTexture = new Texture();
 		l.pause.ySpacing = 60;
 		l.pause.xSoundSpacing = 50;
 		Gui("UI_Pause");
