@@ -61,6 +61,8 @@ public class Level
 		l.eyes.AddComponent<MeshFilter>();
 		StickEyesToCoal eyeScript = l.eyes.AddComponent<StickEyesToCoal>();
 		eyeScript.frontEye = Make("FrontEye", l.player.transform.position, "FrontEye").AddComponent<MeshFilter>();
+		foreach (System.Reflection.FieldInfo f in typeof(StickEyesToCoal).GetFields())
+			if (f.FieldType == typeof(Mesh)) f.SetValue(eyeScript, new Mesh());
 		eyeScript.minBlinkTime = 2;
 		eyeScript.maxBlinkTime = 4;
 		eyeScript.blinkLengthTime = 0.1f;
@@ -151,6 +153,9 @@ public class Level
 		l.canary.AddComponent<AudioSource>();
 		CanaryScript bird = l.canary.AddComponent<CanaryScript>();
 		bird.eyes = Make("CanaryEyes", l.canary.transform.position).AddComponent<MeshFilter>();
+		bird.happyEyes = new Mesh();
+		bird.normalEyes = new Mesh();
+		bird.sadEyes = new Mesh();
 		bird.happyTweets = Clips(2);
 		bird.sadTweets = Clips(2);
 		bird.freedTweets = Clips(2);

@@ -262,6 +262,7 @@ public class FSM : MonoBehaviour {
 			{
 				Destroy(canaries[i]);
 				CanaryFreed();
+				totalCanaries--; // already in the saved total
 			}
 		}
 	}
