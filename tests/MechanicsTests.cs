@@ -156,4 +156,220 @@ public class MechanicsTests : GameTest
 		Host.Frames(30);
 		Assert.True(broken == null);
 	}
+
+	static GameObject Prefab(string name, string tag = "Untagged")
+	{
+		GameObject g = Host.Prefab(Level.Make(name, Vector3.zero, tag));
+		g.AddComponent<Renderer>();
+		g.AddComponent<SphereCollider>().isTrigger = true;
+		g.AddComponent<AudioSource>();
+		return g;
+	}
+
+	static GameObject Side(Color colour)
+	{
+		GameObject side = Level.Make("Side", Vector3.zero);
+		side.AddComponent<Renderer>().material.color = colour;
+		return side;
+	}
+
+	static ButtonScript Button(Vector3 position)
+	{
+		GameObject g = Trigger("Button", position, "ButtonTop");
+		g.AddComponent<Renderer>().material.color = Color.red;
+		g.AddComponent<AudioSource>();
+		g.AddComponent<MeshFilter>();
+		return g.AddComponent<ButtonScript>();
+	}
+
+	static GameObject Weight()
+	{
+		GameObject g = Level.Make("Weight", new Vector3(-10, 5, 0));
+		g.AddComponent<SphereCollider>();
+		g.AddComponent<Rigidbody>();
+		return g;
+	}
+
+	// A valve 5 units above the ground pours five tiles, at y 4 down to 0.
+	static ValveScript Valve()
+	{
+		GameObject g = Level.Make("Valve", new Vector3(7, 5, 0), "Valve");
+		g.AddComponent<AudioSource>();
+		ValveScript valve = g.AddComponent<ValveScript>();
+		valve.sideA = Side(Color.red);
+		valve.sideB = Side(Color.blue);
+		valve.waterSplash = Level.Make("Splash", Vector3.zero).AddComponent<ParticleSystem>();
+		valve.waterSplash2 = Level.Make("Splash2", Vector3.zero).AddComponent<ParticleSystem>();
+		valve.waterPrefab = Prefab("WaterTile", "Water");
+		valve.waterPrefab.AddComponent<Water_tile_script>().scrollSpeed = 1;
+		return valve;
+	}
+
+	static Water_tile_script[] Tiles() { return (Water_tile_script[])Object.FindObjectsOfType(typeof(Water_tile_script)); }
+	static bool Pouring(Water_tile_script tile) { return tile.isItOn && tile.renderer.enabled && tile.tag == "Water"; }
+
+	// Job 16: water.
+	[Fact]
+	public void AValvePoursWaterDownToTheGroundAndAButtonOfItsColourTurnsItOffWhilePressed()
+	{
+		Valve();
+		ButtonScript button = Button(new Vector3(-8, 0, 0));
+		GameObject weight = Weight();
+		Host.Frames(2);
+		Water_tile_script[] tiles = Tiles();
+		Assert.Equal(5, tiles.Length);
+		Assert.Equal(new Vector3(7, 0, 0), tiles[4].transform.position);
+		Assert.True(System.Array.TrueForAll(tiles, Pouring));
+
+		Host.Trigger("Enter", button.gameObject, weight);
+		Assert.True(System.Array.TrueForAll(tiles, t => !Pouring(t)));
+		Host.Trigger("Exit", button.gameObject, weight);
+		Assert.True(System.Array.TrueForAll(tiles, Pouring));
+	}
+
+	[Fact]
+	public void ASecondPressedButtonTurnsTheValveBackOn()
+	{
+		Valve();
+		ButtonScript first = Button(new Vector3(-8, 0, 0)), second = Button(new Vector3(-6, 0, 0));
+		GameObject weight = Weight();
+		Host.Frames(2);
+		Host.Trigger("Enter", first.gameObject, weight);
+		Host.Trigger("Enter", second.gameObject, weight);
+		Assert.True(System.Array.TrueForAll(Tiles(), Pouring));
+		Host.Trigger("Exit", second.gameObject, weight);
+		Assert.False(Pouring(Tiles()[0]));
+	}
+
+	[Fact]
+	public void ABarrelInTheStreamBlocksOnlyTheTilesBelowIt()
+	{
+		Valve();
+		Host.Frames(2);
+		GameObject barrel = Level.Make("Barrel", new Vector3(7.3f, 2, 0), "MetalBarrel");
+		barrel.AddComponent<SphereCollider>();
+		barrel.AddComponent<Burnable_Object_Script>();
+		Host.Frame();
+		Water_tile_script[] tiles = Tiles();
+		Host.Trigger("Stay", tiles[2].gameObject, barrel);
+		Host.Frame();
+		Assert.True(Pouring(tiles[0]) && Pouring(tiles[1]));
+		Assert.False(Pouring(tiles[2]) || Pouring(tiles[3]) || Pouring(tiles[4]));
+		Assert.Single(System.Array.FindAll(Object.FindObjectsOfType(typeof(Renderer)), r => r.name == "WaterTile" && ((Renderer)r).enabled && ((Renderer)r).GetComponent<Water_tile_script>() == null));
+		Host.Trigger("Exit", tiles[2].gameObject, barrel);
+		Host.Frame();
+		Assert.True(System.Array.TrueForAll(tiles, Pouring));
+	}
+
+	[Fact]
+	public void LeaksDripOnACycleAndDropsGrowFallAndSplash()
+	{
+		Water_Leak_Script leak = Level.Make("Leak", new Vector3(-5, 5, 0)).AddComponent<Water_Leak_Script>();
+		leak.leakTimes = new float[] { 0.1f, 0.3f };
+		leak.leakCycleLength = 1;
+		leak.waterDrop = Prefab("Drop");
+		leak.waterDrop.AddComponent<Rigidbody>().useGravity = false;
+		Water_Drop_Script drop = leak.waterDrop.AddComponent<Water_Drop_Script>();
+		drop.targetSize = Vector3.one;
+		drop.growthSpeed = 0.5f;
+		drop.growthTime = 0.2f;
+		drop.splash = new AudioClip(0.3f);
+		Host.Frames(14);
+		Water_Drop_Script[] drops = (Water_Drop_Script[])Object.FindObjectsOfType(typeof(Water_Drop_Script));
+		Assert.Single(drops);
+		Assert.True(drops[0].transform.localScale.x > 0.9f && !drops[0].rigidbody.useGravity);
+		Host.Frames(5);
+		Assert.True(drops[0].rigidbody.useGravity);
+		Host.Frames(45);
+		Assert.Equal(3, Object.FindObjectsOfType(typeof(Water_Drop_Script)).Length);
+
+		Host.Trigger("Stay", drops[0].gameObject, level.ground);
+		Host.Frame();
+		Assert.True(drops[0].rigidbody == null && drops[0].renderer == null && drops[0].audio.isPlaying);
+		Host.Frames(20);
+		Assert.True(drops[0] == null);
+	}
+
+	[Fact]
+	public void TheWaterControllerChainsItsMoleculesWithSprings()
+	{
+		Water_Controller flow = Level.Make("Flow", Vector3.zero).AddComponent<Water_Controller>();
+		flow.moleculeAmount = 3;
+		flow.timeBetweenSpawns = 0.1f;
+		flow.sizeDifferenceFromFrontToBack = 0.5f;
+		flow.waterPrefab = Host.Prefab(Level.Make("Molecule", Vector3.zero));
+		flow.waterPrefab.AddComponent<Rigidbody>();
+		flow.waterPrefab.AddComponent<SpringJoint>();
+		Host.Frames(30);
+		SpringJoint[] springs = (SpringJoint[])Object.FindObjectsOfType(typeof(SpringJoint));
+		Assert.Equal(3, springs.Length);
+		Assert.Null(springs[0].connectedBody);
+		Assert.Same(springs[0].rigidbody, springs[1].connectedBody);
+		Assert.Same(springs[1].rigidbody, springs[2].connectedBody);
+		Assert.Equal(new Vector3(2, 2, 2), springs[2].transform.localScale);
+	}
+
+	// Job 17: oil.
+	[Fact]
+	public void AButtonTurnsAnOilValveOnAndItsDropsLeavePuddlesAndOilBarrels()
+	{
+		GameObject g = Level.Make("OilValve", new Vector3(-6, 5, 0), "Valve");
+		Oil_Valve_Script valve = g.AddComponent<Oil_Valve_Script>();
+		valve.sideA = Side(Color.red);
+		valve.sideB = Side(Color.blue);
+		valve.nozzleEnd = g.transform;
+		valve.dripTime = 0.5f;
+		valve.drip = Prefab("OilDrop");
+		valve.drip.AddComponent<Rigidbody>().useGravity = false;
+		Oil_Drop_Script drop = valve.drip.AddComponent<Oil_Drop_Script>();
+		drop.targetSize = Vector3.one;
+		drop.growthSpeed = 0.5f;
+		drop.growthTime = 0.2f;
+		drop.splashSound = new AudioClip(0.2f);
+		drop.oil = Host.Prefab(Level.Make("Puddle", Vector3.zero, "Oil"));
+		drop.layerMasker = 1;
+		ButtonScript button = Button(new Vector3(-8, 0, 0));
+		GameObject weight = Weight();
+		Host.Frames(30);
+		Assert.Empty(Object.FindObjectsOfType(typeof(Oil_Drop_Script)));
+
+		Host.Trigger("Enter", button.gameObject, weight);
+		Host.Frames(26);
+		Oil_Drop_Script[] drops = (Oil_Drop_Script[])Object.FindObjectsOfType(typeof(Oil_Drop_Script));
+		Assert.Single(drops);
+		drops[0].transform.position = new Vector3(-6, 0.3f, 0);
+		Host.Trigger("Stay", drops[0].gameObject, level.ground);
+		Assert.Equal(new Vector3(-6, 0.51f, 0), GameObject.Find("Puddle").transform.position);
+		Host.Frames(15);
+		Assert.True(drops[0] == null);
+
+		GameObject barrel = Level.Make("Barrel", new Vector3(-6, 1, 0), "MetalBarrel");
+		barrel.AddComponent<SphereCollider>();
+		barrel.AddComponent<Metal_Barrel_Script>().oilyBarrel = new Mesh();
+		barrel.AddComponent<MeshFilter>();
+		Host.Frames(15);
+		drops = (Oil_Drop_Script[])Object.FindObjectsOfType(typeof(Oil_Drop_Script));
+		Host.Trigger("Stay", drops[0].gameObject, barrel);
+		Assert.Equal("BurnableBarrel", barrel.tag);
+		Assert.Same(barrel.GetComponent<Metal_Barrel_Script>().oilyBarrel, barrel.GetComponent<MeshFilter>().mesh);
+	}
+
+	[Fact]
+	public void AnOilDropOverAPlatformLeavesNoPuddleAndOilFlows()
+	{
+		GameObject g = Level.Make("OilDrop", new Vector3(-6, 1.2f, 0));
+		g.AddComponent<AudioSource>();
+		g.AddComponent<Rigidbody>();
+		Oil_Drop_Script drop = g.AddComponent<Oil_Drop_Script>();
+		drop.oil = Host.Prefab(Level.Make("Puddle", Vector3.zero, "Oil"));
+		drop.layerMasker = 1;
+		Level.Make("Platform", new Vector3(-6, 0.5f, 0)).AddComponent<BoxCollider>();
+		OilFlow flow = Level.Make("OilFall", Vector3.zero).AddComponent<OilFlow>();
+		flow.oil = flow.gameObject.AddComponent<Renderer>();
+		flow.flowSpeed = 1;
+		Host.Frames(10);
+		Host.Trigger("Stay", g, level.ground);
+		Assert.Null(GameObject.Find("Puddle"));
+		Assert.Equal(-0.2f, flow.oil.material.mainTextureOffset.y, 3);
+	}
 }
