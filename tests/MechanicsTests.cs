@@ -372,4 +372,136 @@ public class MechanicsTests : GameTest
 		Assert.Null(GameObject.Find("Puddle"));
 		Assert.Equal(-0.2f, flow.oil.material.mainTextureOffset.y, 3);
 	}
+
+	static GameObject With<T>(GameObject g) where T : Component, new() { g.AddComponent<T>(); return g; }
+
+	// Job 18: TNT.
+	[Fact]
+	public void FireStartsTheCountdownThroughTheClockNumbersAndTheBlastBreaksTheBoulder()
+	{
+		GameObject g = Level.Make("TNT", new Vector3(-6, 0.5f, 0), "TNT");
+		g.transform.parent = Level.Make("TNTStand", new Vector3(-6, 0, 0)).transform;
+		g.AddComponent<BoxCollider>().isTrigger = true;
+		g.AddComponent<AudioSource>();
+		tnt bomb = g.AddComponent<tnt>();
+		bomb.countDownClock = With<Renderer>(Level.Make("Clock", Vector3.zero));
+		bomb.countDownClock.renderer.enabled = false;
+		bomb.clockNumbers = new Texture[] { new Texture(), new Texture(), new Texture() };
+		bomb.countDownSound = Level.Clips(5);
+		bomb.fuse = With<Renderer>(Level.Make("Fuse", Vector3.zero));
+		bomb.fuse.AddComponent<FuseBurner>();
+		bomb.tntFuseSource = bomb.fuse.AddComponent<AudioSource>();
+		bomb.tntFuseSource.clip = new AudioClip(5);
+		bomb.howLongItCountsDownBeforeExplosion = 3;
+		bomb.blastStrength = 5;
+		bomb.explodePower = new Vector3(5, 5, 0);
+		bomb.explosionParticles = Host.Prefab(Level.Make("Explosion", Vector3.zero));
+		bomb.brokenBoulders = Level.Make("BrokenBoulder", Vector3.zero);
+		Level.Make("Chunk", Vector3.zero).AddComponent<Rigidbody>().transform.parent = bomb.brokenBoulders.transform;
+		Host.Prefab(bomb.brokenBoulders);
+		bomb.boulder = Level.Make("Boulder", new Vector3(-7, 1, 0));
+		bomb.endLevelRock = Level.Make("FinalRock", Vector3.zero).AddComponent<FinalRockScript>();
+		bomb.endLevelRock.rockStates = new Renderer[] { With<Renderer>(Level.Make("State0", Vector3.zero)).renderer, With<Renderer>(Level.Make("State1", Vector3.zero)).renderer };
+		Burnable_Object_Script torch = Burnable("Torch", new Vector3(-5, 0.5f, 0));
+		Host.Frame();
+		torch.SendMessage("SetOnFire");
+
+		Host.Trigger("Stay", torch.gameObject, g);
+		Assert.True(bomb.countDownClock.renderer.enabled && bomb.tntFuseSource.isPlaying);
+		Assert.Same(bomb.clockNumbers[2], bomb.countDownClock.renderer.material.mainTexture);
+		Host.Frames(55);
+		Assert.Same(bomb.clockNumbers[1], bomb.countDownClock.renderer.material.mainTexture);
+		Host.Frames(50);
+		Assert.Same(bomb.clockNumbers[0], bomb.countDownClock.renderer.material.mainTexture);
+		Assert.True(bomb.fuse.renderer.material.mainTextureOffset.y < 0.7f);
+		Host.Frames(55);
+		Assert.True(g == null && bomb.boulder == null);
+		Assert.NotNull(GameObject.Find("Explosion"));
+		Assert.True(GameObject.Find("BrokenBoulder/Chunk").rigidbody.velocity.magnitude > 0);
+		Assert.Equal(-5, level.player.rigidbody.velocity.x);
+		Assert.Equal(Camera_Class.cameraState.shaking, level.camera.GetComponent<Camera_Class>().currentState);
+		Assert.True(bomb.endLevelRock.rockStates[1].enabled);
+	}
+
+	// Job 19: bridges.
+	[Fact]
+	public void ABridgeLaysChunksAndRopesAndWaterOrFireOnOneChunkReachesThemAll()
+	{
+		GameObject bridge = Level.Make("Bridge", new Vector3(-10, 3, 0));
+		GameObject end = Level.Make("OtherEnd", Vector3.zero);
+		end.transform.parent = bridge.transform;
+		end.transform.localPosition = new Vector3(5, 0, 0);
+		Bridge_Script script = bridge.AddComponent<Bridge_Script>();
+		script.otherEnd = end;
+		script.lineA = Level.Make("RopeA", Vector3.zero).AddComponent<LineRenderer>();
+		script.lineB = Level.Make("RopeB", Vector3.zero).AddComponent<LineRenderer>();
+		script.ropeSag = -0.5f;
+		script.frontRopeZ = -0.5f;
+		script.backRopeZ = 0.5f;
+		GameObject chunk = Prefab("BridgeChunk", "WoodenBridge");
+		chunk.AddComponent<WoodenBirdgeScript>().ps = chunk.AddComponent<ParticleSystem>();
+		chunk.AddComponent<Burnable_Object_Script>();
+		script.bridgeChunk = new GameObject[] { chunk };
+		GameObject water = Prefab("Water", "Water");
+		Host.Frame();
+		Burnable_Object_Script[] chunks = bridge.GetComponentsInChildren<Burnable_Object_Script>();
+		Assert.Equal(4, chunks.Length);
+		Assert.Equal(new Vector3(-6, 3, 0), chunks[3].transform.position);
+		Assert.Equal(new Vector3(4, 0, 0.5f), script.lineB.GetPosition(2));
+		Assert.Equal(new Vector3(2, -0.5f, -0.5f), script.lineA.GetPosition(1));
+
+		chunks[0].SendMessage("SetOnFire");
+		Assert.True(System.Array.TrueForAll(chunks, c => c.onFire));
+		Water_tile_script tile = Object.Instantiate(water.AddComponent<Water_tile_script>()) as Water_tile_script;
+		Host.Frame();
+		Host.Trigger("Enter", chunks[2].gameObject, tile.gameObject);
+		Host.Frame();
+		Assert.True(System.Array.TrueForAll(chunks, c => !c.onFire && c.beingWet && c.GetComponent<ParticleSystem>().isPlaying));
+		chunks[0].SendMessage("SetOnFire");
+		Assert.False(chunks[0].onFire);
+		tile.SendMessage("TurnOff");
+		Host.Frame();
+		chunks[0].SendMessage("SetOnFire");
+		Assert.True(System.Array.TrueForAll(chunks, c => c.onFire));
+	}
+
+	// Job 20: rope.
+	[Fact]
+	public void SomethingBurningBurnsTheRopeThroughAndItsLoadDrops()
+	{
+		Rope_Script rope = Level.Make("Pulley", new Vector3(-12, 6, 0)).AddComponent<Rope_Script>();
+		rope.theLoad = Level.Make("LoadHere", new Vector3(-12, 2, 0));
+		rope.boxOrBarrelGoesHere = With<Rigidbody>(Host.Prefab(Level.Make("Crate", Vector3.zero)));
+		rope.ropeBox = Trigger("RopeBox", Vector3.zero);
+		rope.ropeBox.AddComponent<LineRenderer>();
+		rope.ropeBox.AddComponent<RopeBurnDetection>().pulley = rope.gameObject;
+		rope.ropeB = Level.Make("RopeB", Vector3.zero).AddComponent<LineRenderer>();
+		rope.ropeWidth = 0.1f;
+		rope.burnSpeed = 1;
+		rope.burnAcceleration = 1;
+		Host.Frame();
+		Rigidbody load = GameObject.Find("Crate").rigidbody;
+		Assert.True(load.isKinematic && !load.useGravity);
+		Assert.Equal(new Vector3(-12, 4, 0), rope.ropeBox.transform.position);
+
+		Host.Trigger("Enter", rope.ropeBox, level.player);
+		Assert.True(load.isKinematic);
+		level.player.SendMessage("SetOnFire");
+		Host.Trigger("Enter", rope.ropeBox, level.player);
+		Assert.True(!load.isKinematic && load.useGravity);
+		Host.Frames(150);
+		Assert.True(rope == null && rope.ropeB == null && rope.ropeBox.GetComponent<LineRenderer>() == null);
+	}
+
+	[Fact]
+	public void ARopeBitLetsGoWhenWhatItHoldsIsGone()
+	{
+		GameObject bit = Level.Make("RopeBit", Vector3.zero);
+		bit.AddComponent<HingeJoint>().connectedBody = Level.Make("Held", Vector3.zero).AddComponent<Rigidbody>();
+		bit.AddComponent<RopeBit>();
+		Host.Frame();
+		Object.Destroy(GameObject.Find("Held"));
+		Host.Frames(2);
+		Assert.Null(bit.GetComponent<HingeJoint>());
+	}
 }
