@@ -504,4 +504,211 @@ public class MechanicsTests : GameTest
 		Host.Frames(2);
 		Assert.Null(bit.GetComponent<HingeJoint>());
 	}
+
+	// Job 22: carts.
+	[Fact]
+	public void TheLevelStartsWithCoalyInACartLaunchedWhenItHitsItsBuffer()
+	{
+		GameObject cart = Level.Make("EntryCart", new Vector3(-3, 0.5f, 0));
+		cart.AddComponent<Rigidbody>();
+		cart.AddComponent<ConstantForce>();
+		EntryCartScript entry = cart.AddComponent<EntryCartScript>();
+		entry.startVel = new Vector3(3, 0, 0);
+		entry.launchVel = new Vector3(5, 2, 0);
+		entry.endDrag = 2;
+		GameObject entrance = Trigger("Entrance", new Vector3(-2, 0.5f, 0), "MinecartEntrance");
+		Host.Frame();
+		Assert.False(level.controls.playerInControl);
+		Assert.Equal(new Vector3(3, 0, 0), cart.rigidbody.velocity);
+		Assert.Equal(-3, level.player.transform.position.x);
+		Host.Trigger("Exit", cart, entrance);
+		Assert.False(entrance.collider.isTrigger);
+		Assert.Equal(14, GameObject.FindGameObjectWithTag("FrontEye").layer);
+
+		Host.Collide("Enter", cart, Level.Make("Buffer", Vector3.zero, "MinecartEntranceBuffer"), new Vector3(-1, 0, 0), Vector3.zero, Vector3.zero);
+		Host.Frame();
+		Assert.Equal(new Vector3(5, 2, 0), level.player.rigidbody.velocity);
+		Assert.True(level.controls.playerInControl && cart.constantForce == null && entry == null);
+	}
+
+	[Fact]
+	public void JumpingIntoTheEndCartTakesControlFliesTheCameraAndTheCartRollsOffWithCoaly()
+	{
+		GameObject cart = Level.Make("minecart", new Vector3(8, 0.5f, 0));
+		cart.AddComponent<Rigidbody>();
+		cart.AddComponent<ConstantForce>().enabled = false;
+		CartScript rolling = cart.AddComponent<CartScript>();
+		rolling.coalBurst = cart.AddComponent<ParticleSystem>();
+		rolling.winSound = new AudioClip(3);
+		JumpIntoCartScript jump = Trigger("CartTrigger", new Vector3(7, 1, 0)).AddComponent<JumpIntoCartScript>();
+		jump.forceMultiplier = 10;
+		jump.cameraTarget = Level.Make("CameraTarget", new Vector3(8, 3, -6)).transform;
+		jump.timeToPan = 0.5f;
+		Host.Frame();
+		level.player.transform.position = new Vector3(6, 1.5f, 0);
+		Host.Trigger("Enter", jump.gameObject, level.player);
+		Assert.False(level.controls.playerInControl);
+		Assert.Equal(new Vector3(-0.4f, 0.2f, 0), level.player.rigidbody.velocity);
+		Host.Frames(30);
+		Assert.Equal(new Vector3(8, 3, -6), level.camera.transform.position);
+
+		Host.Collide("Enter", cart, level.player, Vector3.up, Vector3.zero, Vector3.zero);
+		Assert.Same(rolling.winSound, level.soundBoard.audio.clip);
+		Assert.True(level.soundBoard.audio.isPlaying && cart.constantForce.enabled && rolling.coalBurst.isPlaying);
+		Assert.Equal(0, GameObject.FindGameObjectWithTag("FrontEye").layer);
+		cart.transform.position = new Vector3(12, 0.5f, 0);
+		Host.Frame();
+		Assert.Equal(12, level.player.transform.position.x);
+	}
+
+	[Fact]
+	public void TracksScroll()
+	{
+		TrackScript track = Level.Make("Track", Vector3.zero).AddComponent<TrackScript>();
+		track.speed = -1;
+		track.end = Level.Make("TrackEnd", new Vector3(-1, 0, 0)).transform;
+		Host.Frames(49);
+		Assert.Equal(-0.98f, track.transform.position.x, 3);
+		Host.Frames(2);
+		Assert.Equal(-0.02f, track.transform.position.x, 3);
+	}
+
+	// Job 23: tutorials.
+	[Fact]
+	public void EnteringATutorialAreaShowsItsCardAndPausesUntilAClickAndLeavingRemovesIt()
+	{
+		NewTutorialScriot card = Trigger("TutorialArea", new Vector3(-2, 0.5f, 0)).AddComponent<NewTutorialScriot>();
+		card.tutMessage = Make<GUIText>("Card");
+		card.tutMessage.enabled = false;
+		card.tutTime = 0.5f;
+		tutorialMessage hand = Trigger("HandArea", new Vector3(2, 0.5f, 0)).AddComponent<tutorialMessage>();
+		hand.thisTut = tutorialMessage.tutorialTypes.jump;
+		hand.linkedImage = With<TrailRenderer>(Level.Make("Hand", Vector3.zero));
+		hand.linkedImage.renderer.enabled = false;
+		hand.frames = new Texture[] { new Texture(), new Texture() };
+		hand.stageLength = new float[] { 0.2f, 0.5f, 1 };
+		hand.imageDistanceInFront = -1;
+		hand.handMoveSpeed = 1;
+		hand.trailTime = 0.5f;
+		Host.Frame();
+
+		Host.Trigger("Enter", card.gameObject, level.player);
+		Assert.True(card.tutMessage.enabled);
+		Assert.Equal(0, Time.timeScale);
+		Click(600, 100);
+		Assert.Equal(1, Time.timeScale);
+		Host.Frames(30);
+		Assert.False(card.tutMessage.enabled);
+		Assert.Null(card.collider);
+
+		Host.Trigger("Enter", hand.gameObject, level.player);
+		Assert.True(hand.linkedImage.renderer.enabled);
+		Host.Frames(15);
+		Assert.Equal(0.5f, hand.linkedImage.GetComponent<TrailRenderer>().time);
+		Assert.True(hand.linkedImage.transform.position.x > 0.05f);
+		Host.Trigger("Exit", hand.gameObject, level.player);
+		Host.Frame();
+		Assert.True(hand == null && hand.linkedImage == null);
+	}
+
+	[Fact]
+	public void TheTutorialTextsAreSetAndCardsAndTheTimerAreSizedForTheScreen()
+	{
+		GUIText a = Make<GUIText>("A"), b = Make<GUIText>("B"), b2 = Make<GUIText>("B2"), d = Make<GUIText>("D");
+		a.gameObject.AddComponent<TutorialtextAScript>();
+		b.gameObject.AddComponent<TutorialtextBScript>();
+		b2.gameObject.AddComponent<TutorialTextB>();
+		d.gameObject.AddComponent<TutorialTextD>();
+		GameObject sized = Level.Make("Card", Vector3.zero);
+		sized.transform.localScale = new Vector3(0.3f, 1, 1);
+		sized.AddComponent<TutorialCardSizer>();
+		PlaceTimer timer = Level.Make("Timer", new Vector3(0.5f, 0.9f, 0)).AddComponent<PlaceTimer>();
+		timer.clockUI = Make<GUITexture>("Clock");
+		timer.clockPlacement = new Vector2(-50, -50);
+		timer.clockSize = new Vector2(100, 100);
+		Host.Frame();
+		Assert.Equal("HOLD\nTO ROLL", a.text);
+		Assert.Equal("DRAG FROM\nCOALY TO\nJUMP", b.text);
+		Assert.Equal("HOLD AFTER\nJUMPING FOR\nMID-AIR CONTROL", b2.text);
+		Assert.Equal("YOU CAN\nBLOCK VALVES\nWITH BARRELS", d.text);
+		Assert.Equal(0.4f, sized.transform.localScale.y, 4);
+		Assert.Equal(new Rect(-50, 190, 100, 100), timer.clockUI.pixelInset);
+	}
+
+	// Job 24: level dressing.
+	[Fact]
+	public void WallTilesGetRandomMeshesAndBecomeGroundAndRocksAreScattered()
+	{
+		GameObject left = With<MeshFilter>(Level.Make("Tile", Vector3.zero, "wallLeft")), right = With<MeshFilter>(Level.Make("Tile", Vector3.zero, "wallRight"));
+		TileRandomiser tiles = Level.Make("Tiles", Vector3.zero).AddComponent<TileRandomiser>();
+		tiles.wallLeft.Add(new Mesh());
+		tiles.wallRight.Add(new Mesh());
+		WallRockRandomiser rocks = Level.Make("Wall", new Vector3(0, 10, 5)).AddComponent<WallRockRandomiser>();
+		rocks.minNumberPerWall = rocks.maxNumberPerWall = 3;
+		rocks.possibleRocks = new Mesh[] { new Mesh() };
+		rocks.maxDistanceAwayFromCentre = new Vector2(2, 1);
+		rocks.zAwayFromWallToPlace = -0.5f;
+		rocks.blankTile = With<MeshFilter>(Host.Prefab(Level.Make("Rock", Vector3.zero)));
+		Host.Frame();
+		Assert.True(left.tag == "Ground" && right.tag == "Ground");
+		Assert.Same(tiles.wallLeft[0], left.GetComponent<MeshFilter>().mesh);
+		Assert.Same(tiles.wallRight[0], right.GetComponent<MeshFilter>().mesh);
+		MeshFilter[] placed = System.Array.FindAll((MeshFilter[])Object.FindObjectsOfType(typeof(MeshFilter)), m => m.name == "Rock");
+		Assert.Equal(3, placed.Length);
+		foreach (MeshFilter rock in placed)
+		{
+			Assert.Same(rocks.possibleRocks[0], rock.mesh);
+			Assert.InRange(rock.transform.position.x, -2, 2);
+			Assert.InRange(rock.transform.position.y, 9, 11);
+			Assert.Equal(4.5f, rock.transform.position.z);
+		}
+		Assert.Contains(level.soundBoard.audio.clip, level.soundBoard.GetComponent<SoundBoard>().normalMusic);
+		Assert.True(level.soundBoard.audio.isPlaying);
+	}
+
+	[Fact]
+	public void CoalyPushesBarrelsWhichSettleOntoButtons()
+	{
+		GameObject barrel = Level.Make("Barrel", new Vector3(1, 0.5f, 0), "MetalBarrel");
+		barrel.AddComponent<Rigidbody>();
+		PlayerPushAidScript push = barrel.AddComponent<PlayerPushAidScript>();
+		push.audioSource = barrel.AddComponent<AudioSource>();
+		push.forceOnPush = new Vector3(10, 0, 0);
+		push.maxHeightUnderCoaly = 1;
+		push.normalDrag = 0.5f;
+		push.dragWhileOnButton = 5;
+		push.lockSpeed = 0.5f;
+		push.howLongSinceTouchedByPlayerTime = 0.1f;
+		GameObject button = Level.Make("ButtonBottom", new Vector3(1.6f, 0, 0), "ButtonBottom");
+		Host.Frame();
+		Host.Collide("Enter", barrel, level.player, new Vector3(1, 0, 0), Vector3.zero, Vector3.zero);
+		Host.Collide("Stay", barrel, level.player, new Vector3(1, 0, 0), Vector3.zero, Vector3.zero);
+		Assert.Equal(0.2f, barrel.rigidbody.velocity.x, 3);
+		Host.Collide("Enter", barrel, button, Vector3.up, Vector3.zero, Vector3.zero);
+		Host.Collide("Exit", barrel, level.player, new Vector3(1, 0, 0), Vector3.zero, Vector3.zero);
+		Assert.Equal(5, barrel.rigidbody.drag);
+		Host.Frames(10);
+		Host.Collide("Stay", barrel, button, Vector3.up, Vector3.zero, Vector3.zero);
+		Assert.Equal(1.3f, barrel.transform.position.x, 3);
+	}
+
+	[Fact]
+	public void ThingsGoAfterTheirTimeAndADoorDropsWhenItsFrameTurnsSolid()
+	{
+		DestroySoon soon = Level.Make("Smoke", Vector3.zero).AddComponent<DestroySoon>();
+		soon.destroyTime = 0.5f;
+		GameObject frame = Trigger("DoorFrame", new Vector3(-8, 2, 0));
+		GameObject door = Level.Make("Door", new Vector3(-8, 2, 0));
+		door.transform.parent = frame.transform;
+		door.AddComponent<BoxCollider>();
+		door.AddComponent<Rigidbody>();
+		door.AddComponent<DoorDropScript>();
+		Host.Frames(20);
+		Assert.True(soon != null);
+		Assert.False(door.rigidbody.useGravity);
+		frame.collider.isTrigger = false;
+		Host.Frames(10);
+		Assert.True(soon == null);
+		Assert.True(door.rigidbody.useGravity && door.GetComponent<DoorDropScript>() == null);
+	}
 }
