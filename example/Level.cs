@@ -121,21 +121,8 @@ public class Level
 		l.state.howLongItTakesToDie = 2;
 		l.state.forceAddedAtDeath = new Vector3(0, 300, 0);
 
-		l.pauseGroup = Make("Pause_Group", Vector3.zero);
-		l.pause = l.pauseGroup.AddComponent<PauseMenu>();
-		l.pause.mainMenuButton = Gui("MainMenuButton");
-		l.pause.restartButton = Gui("RestartButton");
-		l.pause.resumeButton = Gui("ResumeButton");
-		l.pause.sfxButton = Gui("SfxButton");
-		l.pause.musicButton = Gui("MusicButton");
-		l.pause.mainMenuButtonSize = l.pause.restartButtonSize = l.pause.resumeButtonSize = new Vector2(200, 40);
-		l.pause.sfxButtonSize = l.pause.musicButtonSize = new Vector2(60, 40);
-		l.pause.musicOnTexture = l.pause.musicButton.texture = new Texture();
-		l.pause.sfxOnTexture = l.pause.sfxButton.texture = new Texture();
-		l.pause.musicOffTexture = new Texture();
-		l.pause.sfxOffTexture = new Texture();
-		l.pause.ySpacing = 60;
-		l.pause.xSoundSpacing = 50;
+		l.pause = PauseGroup(false);
+		l.pauseGroup = l.pause.gameObject;
 		Gui("UI_Pause");
 		Gui("UI_Pan");
 
@@ -179,6 +166,28 @@ public class Level
 		l.exit.AddComponent<BoxCollider>().isTrigger = true;
 		l.exit.AddComponent<Exit_Script>();
 		return l;
+	}
+
+	// The pause menu of a level, or of the hub. Its rectangles are measured from the middle of the
+	// screen: main menu at y 440, restart at 380, resume at 320, SFX at (450, 260), music at (350, 260).
+	public static PauseMenu PauseGroup(bool hub)
+	{
+		PauseMenu pause = Make("Pause_Group", Vector3.zero).AddComponent<PauseMenu>();
+		pause.levelSelectScreen = hub;
+		pause.mainMenuButton = Gui("MainMenuButton");
+		pause.restartButton = Gui("RestartButton");
+		pause.resumeButton = Gui("ResumeButton");
+		pause.sfxButton = Gui("SfxButton");
+		pause.musicButton = Gui("MusicButton");
+		pause.mainMenuButtonSize = pause.restartButtonSize = pause.resumeButtonSize = new Vector2(200, 40);
+		pause.sfxButtonSize = pause.musicButtonSize = new Vector2(60, 40);
+		pause.musicOnTexture = pause.musicButton.texture = new Texture();
+		pause.sfxOnTexture = pause.sfxButton.texture = new Texture();
+		pause.musicOffTexture = new Texture();
+		pause.sfxOffTexture = new Texture();
+		pause.ySpacing = 60;
+		pause.xSoundSpacing = 50;
+		return pause;
 	}
 
 	static Transform Marker(Vector3 position)

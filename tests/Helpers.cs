@@ -14,13 +14,7 @@ public abstract class GameTest
 		Random.seed = 7;
 	}
 
-	protected static GameObject Make(string name, Vector3 position, string tag = "Untagged")
-	{
-		GameObject g = new GameObject(name);
-		g.transform.position = position;
-		g.tag = tag;
-		return g;
-	}
+	protected static GameObject Make(string name, Vector3 position, string tag = "Untagged") { return Level.Make(name, position, tag); }
 
 	protected static T Make<T>(string name, Vector3 position = default(Vector3), string tag = "Untagged") where T : Component, new()
 	{

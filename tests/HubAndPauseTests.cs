@@ -47,7 +47,7 @@ public class HubTests : GameTest
 		hub.blackoutSpeed = 2;
 		hub.pauseButton = Make<GUITexture>("PauseButton");
 		hub.pauseButtonSize = new Vector2(0.1f, 0.1f);
-		pause = PauseMenus.Make(true);
+		pause = Level.PauseGroup(true);
 		hub.pauseGroup = pause.gameObject;
 		Host.Frame();
 	}
@@ -128,27 +128,6 @@ public class HubTests : GameTest
 			if (hub.canaries0[0].GetComponent<Animator>().GetBool("Wave")) waves++;
 		}
 		Assert.InRange(waves, 2, 5);
-	}
-}
-
-// The pause group as a scene holds it; rectangles are measured from the middle of the screen:
-// main menu at y 440, restart at 380, resume at 320, SFX at (450, 260), music at (350, 260).
-public static class PauseMenus
-{
-	public static PauseMenu Make(bool hub)
-	{
-		PauseMenu pause = new GameObject("Pause_Group").AddComponent<PauseMenu>();
-		pause.levelSelectScreen = hub;
-		pause.mainMenuButton = new GameObject("MainMenuButton").AddComponent<GUITexture>();
-		pause.restartButton = new GameObject("RestartButton").AddComponent<GUITexture>();
-		pause.resumeButton = new GameObject("ResumeButton").AddComponent<GUITexture>();
-		pause.sfxButton = new GameObject("SfxButton").AddComponent<GUITexture>();
-		pause.musicButton = new GameObject("MusicButton").AddComponent<GUITexture>();
-		pause.mainMenuButtonSize = pause.restartButtonSize = pause.resumeButtonSize = new Vector2(200, 40);
-		pause.sfxButtonSize = pause.musicButtonSize = new Vector2(60, 40);
-		pause.ySpacing = 60;
-		pause.xSoundSpacing = 50;
-		return pause;
 	}
 }
 
@@ -237,18 +216,17 @@ public class PauseMenuTests : GameTest
 	[Fact]
 	public void FromTheHubMainMenuLoadsTheTitleAndRestartTheDeleteSavesScreen()
 	{
-		Host.Reset("LevelSelect");
-		PauseMenu pause = PauseMenus.Make(true);
-		Host.Frame();
-		pause.SendMessage("Enable");
-		Click(400, 380);
-		Assert.Equal("PlayThisToDeleteAllSaves", LastLoad);
+		Assert.Equal("PlayThisToDeleteAllSaves", ClickInHubPause(380));
+		Assert.Equal("NewMenu", ClickInHubPause(440));
+	}
 
+	static string ClickInHubPause(float y)
+	{
 		Host.Reset("LevelSelect");
-		pause = PauseMenus.Make(true);
+		PauseMenu pause = Level.PauseGroup(true);
 		Host.Frame();
 		pause.SendMessage("Enable");
-		Click(400, 440);
-		Assert.Equal("NewMenu", LastLoad);
+		Click(400, y);
+		return LastLoad;
 	}
 }
