@@ -408,8 +408,11 @@ public class CanaryRescueTests : LevelTest
 	public void BumpingTheCageFreesTheCanaryWhichFliesAlongItsMarkersRoundCoalyAndOff()
 	{
 		CanaryScript bird = level.canary.GetComponent<CanaryScript>();
+		bird.travelMarkersStart[1].gameObject.AddComponent<PutMarkNearCamera>().posFromCam = new Vector3(0, 2, 5);
+		Host.Frame();
 		Host.Collide("Enter", level.player, level.cage, new Vector3(-1, 0, 0), Vector3.zero, Vector3.zero);
 		Assert.True(level.canary.GetComponent<Animator>().GetBool("Freed"));
+		Assert.Equal(level.camera.transform.position + new Vector3(0, 2, 5), bird.travelMarkersStart[1].position);
 		Assert.Same(bird.happyEyes, bird.eyes.mesh);
 		Assert.Same(level.eyes.GetComponent<StickEyesToCoal>().happyEyeFront, level.eyes.GetComponent<StickEyesToCoal>().frontEye.mesh);
 		Host.Frames(60);
