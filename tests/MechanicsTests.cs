@@ -452,7 +452,7 @@ public class MechanicsTests : GameTest
 
 		chunks[0].SendMessage("SetOnFire");
 		Assert.True(System.Array.TrueForAll(chunks, c => c.onFire));
-		Water_tile_script tile = Object.Instantiate(water.AddComponent<Water_tile_script>()) as Water_tile_script;
+		Water_tile_script tile = Object.Instantiate(water.AddComponent<Water_tile_script>(), new Vector3(-8, 3, 0), Quaternion.identity) as Water_tile_script;
 		Host.Frame();
 		Host.Trigger("Enter", chunks[2].gameObject, tile.gameObject);
 		Host.Frame();

@@ -151,13 +151,13 @@ namespace UnityEngine
 
 		// Instantiate: copies a game object with its children and components, and points
 		// the fields that referred into the original hierarchy at the copies.
-		internal static Object Copy(Object original, Vector3? position, Quaternion? rotation)
+		internal static Object Copy(Object original, Vector3 position, Quaternion rotation)
 		{
 			GameObject source = original is Component ? ((Component)original).gameObject : (GameObject)original;
 			Dictionary<Object, Object> map = new Dictionary<Object, Object>();
 			GameObject copy = CopyTree(source, null, map);
-			copy.transform.position = position ?? source.transform.position;
-			copy.transform.rotation = rotation ?? source.transform.rotation;
+			copy.transform.position = position;
+			copy.transform.rotation = rotation;
 			foreach (Object o in map.Values)
 				if (o is Component) Repoint(o, map);
 			foreach (Object o in map.Values)

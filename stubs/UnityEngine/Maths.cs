@@ -59,7 +59,6 @@ namespace UnityEngine
 		{
 			return Axis(0, 1, 0, ey) * Axis(1, 0, 0, ex) * Axis(0, 0, 1, ez);
 		}
-		public static Quaternion Euler(Vector3 e) { return Euler(e.x, e.y, e.z); }
 		static Quaternion Axis(float ax, float ay, float az, float degrees)
 		{
 			float h = degrees * Mathf.Deg2Rad / 2, s = (float)Math.Sin(h);

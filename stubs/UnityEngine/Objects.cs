@@ -28,7 +28,6 @@ namespace UnityEngine
 		// Takes effect at the end of the frame.
 		public static void Destroy(Object o) { if (Alive(o)) Engine.toDestroy.Add(o); }
 
-		public static Object Instantiate(Object original) { return Engine.Copy(original, null, null); }
 		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) { return Engine.Copy(original, position, rotation); }
 
 		public static Object[] FindObjectsOfType(Type type)
@@ -51,7 +50,6 @@ namespace UnityEngine
 		public int layer;
 		public Transform transform;
 
-		public GameObject() : this("New Game Object") { }
 		public GameObject(string name)
 		{
 			this.name = name;
@@ -159,7 +157,6 @@ namespace UnityEngine
 		public string tag { get { return gameObject.tag; } set { gameObject.tag = value; } }
 
 		public T GetComponent<T>() where T : Component { return gameObject.GetComponent<T>(); }
-		public T[] GetComponentsInChildren<T>() where T : Component { return gameObject.GetComponentsInChildren<T>(); }
 		public Rigidbody rigidbody { get { return gameObject.rigidbody; } }
 		public Collider collider { get { return gameObject.collider; } }
 		public Renderer renderer { get { return gameObject.renderer; } }
@@ -214,7 +211,6 @@ namespace UnityEngine
 				localScale = new Vector3(Ratio(s.x, ps.x), Ratio(s.y, ps.y), Ratio(s.z, ps.z));
 			}
 		}
-		public int childCount { get { return children.Count; } }
 
 		public Vector3 position
 		{
@@ -239,7 +235,6 @@ namespace UnityEngine
 		public void Rotate(float x, float y, float z) { localRotation = localRotation * Quaternion.Euler(x, y, z); }
 		public void Rotate(Vector3 eulers) { Rotate(eulers.x, eulers.y, eulers.z); }
 		public void LookAt(Vector3 worldPosition) { rotation = Quaternion.LookRotation(worldPosition - position); }
-		public void LookAt(Transform target) { LookAt(target.position); }
 
 		internal override void Copied()
 		{

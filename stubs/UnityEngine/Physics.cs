@@ -67,7 +67,6 @@ namespace UnityEngine
 		}
 	}
 	public class BoxCollider : Collider { }
-	public class MeshCollider : Collider { }
 	public class SphereCollider : Collider
 	{
 		public float radius = 0.5f;
