@@ -21,7 +21,7 @@ namespace UnityEngine
 		public bool enabled = true;
 		Material own;
 		public Material material { get { return own ?? (own = new Material()); } set { own = value; } }
-		internal override void Copied() { if (own != null) own = (Material)own.GetType().GetMethod("MemberwiseClone", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).Invoke(own, null); }
+		internal override void Copied() { if (own != null) own = Engine.Clone(own); }
 	}
 
 	public class LineRenderer : Renderer

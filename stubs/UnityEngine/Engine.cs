@@ -167,14 +167,14 @@ namespace UnityEngine
 
 		static GameObject CopyTree(GameObject source, Transform parent, Dictionary<Object, Object> map)
 		{
-			GameObject copy = (GameObject)typeof(object).GetMethod("MemberwiseClone", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(source, null);
+			GameObject copy = Clone(source);
 			copy.prefab = false;
 			copy.components = new List<Component>();
 			map[source] = copy;
 			foreach (Component c in source.components)
 			{
 				if (c.destroyed) continue;
-				Component cc = (Component)typeof(object).GetMethod("MemberwiseClone", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(c, null);
+				Component cc = Clone(c);
 				cc.gameObject = copy;
 				cc.Copied();
 				if (cc is MonoBehaviour) { ((MonoBehaviour)cc).awoken = false; ((MonoBehaviour)cc).started = false; }
@@ -184,7 +184,7 @@ namespace UnityEngine
 			copy.transform = (Transform)map[source.transform];
 			if (parent != null)
 			{
-				copy.transform.GetType().GetField("parentTransform", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(copy.transform, parent);
+				copy.transform.parentTransform = parent;
 				parent.children.Add(copy.transform);
 			}
 			scene.Add(copy);
@@ -193,12 +193,13 @@ namespace UnityEngine
 			return copy;
 		}
 
+		internal static T Clone<T>(T o) { return (T)typeof(object).GetMethod("MemberwiseClone", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(o, null); }
+
 		static void Repoint(Object copy, Dictionary<Object, Object> map)
 		{
 			for (Type t = copy.GetType(); t != typeof(Component); t = t.BaseType)
 				foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
 				{
-					if (t == typeof(Transform) && f.Name == "parentTransform") continue;
 					object v = f.GetValue(copy);
 					if (v is Object) { Object o; if (map.TryGetValue((Object)v, out o)) f.SetValue(copy, o); }
 					else if (v is Array)

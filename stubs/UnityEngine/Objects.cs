@@ -190,7 +190,7 @@ namespace UnityEngine
 
 	public class Transform : Component
 	{
-		Transform parentTransform;
+		internal Transform parentTransform;
 		internal List<Transform> children = new List<Transform>();
 		public Vector3 localPosition;
 		public Quaternion localRotation = Quaternion.identity;
