@@ -79,7 +79,7 @@ namespace UnityEngine
 			{
 				MonoBehaviour b = toAwake[0];
 				toAwake.RemoveAt(0);
-				Awake(b);
+				if (!b.gameObject.prefab) Awake(b);
 			}
 			List<MonoBehaviour> unstarted;
 			while ((unstarted = Scripts().FindAll(b => b.awoken && !b.started && b.enabled)).Count > 0)
