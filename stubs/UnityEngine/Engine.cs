@@ -42,11 +42,10 @@ namespace UnityEngine
 			catch (TargetInvocationException e) { Debug.LogException(e.InnerException); }
 		}
 
-		internal static bool Call(MonoBehaviour target, string name)
+		internal static void Call(MonoBehaviour target, string name)
 		{
 			MethodInfo m = Method(target.GetType(), name, x => x.GetParameters().Length == 0);
 			if (m != null) Call(target, m, null);
-			return m != null;
 		}
 
 		internal static bool Send(GameObject g, string name, object value, bool hasValue, bool requireReceiver)

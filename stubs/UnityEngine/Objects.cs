@@ -1,6 +1,5 @@
 // A stand-in for the Unity engine (see README.md): objects, game objects, components and messages.
 using System;
-using System.Collections;
 using System.Collections.Generic;
 using System.Reflection;
 

@@ -1,6 +1,5 @@
 // A stand-in for the Unity engine (see README.md): bodies, colliders and ray casts, with no simulation.
 using System;
-using System.Collections.Generic;
 
 namespace UnityEngine
 {
