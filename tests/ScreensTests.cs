@@ -99,7 +99,7 @@ public class GuiTextureMenuTests : GameTest
 		menu.levelSelectButtonSize = menu.newGameButtonSize = menu.creditsButtonSize = menu.backButtonSize = new Vector2(100, 50);
 		menu.level04ButtonScreenPercentage = new Vector2(1.15f, 0.1f);
 		menu.level04ButtonSize = new Vector2(0, 50);
-		menu.scrollSpeedBase = 4000;
+		menu.scrollSpeedBase = 3000;
 		Host.Frame();
 	}
 
@@ -125,6 +125,7 @@ public class GuiTextureMenuTests : GameTest
 		Click(530, 145);
 		Host.Frames(15);
 		Assert.Equal(MainMenuScript.screens.main, menu.currentScreen);
+		Assert.Equal(80f, menu.creditsButton.pixelInset.x);
 		Click(250, 325);
 		Host.Frames(15);
 		Press(560, 385);

@@ -317,6 +317,7 @@ public class MainMenuScript : MonoBehaviour {
 			levelSelectButton.pixelInset = new Rect(Screen.width * levelSelectButtonScreenPercentage.x, Screen.height * levelSelectButtonScreenPercentage.y, levelSelectButtonSize.x, levelSelectButtonSize.y);
 			backButton.pixelInset = new Rect(Screen.width * backButtonScreenPercentage.x, Screen.height * backButtonScreenPercentage.y, backButtonSize.x, backButtonSize.y);
 			newGameButton.pixelInset = new Rect(Screen.width * newGameButtonScreenPercentage.x, Screen.height * newGameButtonScreenPercentage.y, newGameButtonSize.x, newGameButtonSize.y);
+			creditsButton.pixelInset = new Rect(Screen.width * creditsButtonScreenPercentage.x, Screen.height * creditsButtonScreenPercentage.y, creditsButtonSize.x, creditsButtonSize.y);
 			
 			level01Button.pixelInset = new Rect(Screen.width * level01ButtonScreenPercentage.x, Screen.height * level01ButtonScreenPercentage.y, level01ButtonSize.y*1.6976744f, level01ButtonSize.y);
 			level02Button.pixelInset = new Rect(Screen.width * level02ButtonScreenPercentage.x, Screen.height * level02ButtonScreenPercentage.y, level02ButtonSize.y*1.6976744f, level02ButtonSize.y);
