@@ -14,7 +14,7 @@ public class Water_tile_script : MonoBehaviour {
 	private Collider hitingThisBarrel;
 	
 	// Use this for initialization
-	void Start () {
+	void Awake () {
 		isItOn = true;
 	}
 	

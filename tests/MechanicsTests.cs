@@ -223,8 +223,12 @@ public class MechanicsTests : GameTest
 
 		Host.Trigger("Enter", button.gameObject, weight);
 		Assert.True(System.Array.TrueForAll(tiles, t => !Pouring(t)));
+		// What the water lands on moves: the column is rebuilt, and stays off.
+		level.ground.transform.position += new Vector3(1, 0, 0);
+		Host.Frames(2);
+		Assert.True(System.Array.TrueForAll(Tiles(), t => !t.isItOn));
 		Host.Trigger("Exit", button.gameObject, weight);
-		Assert.True(System.Array.TrueForAll(tiles, Pouring));
+		Assert.True(System.Array.TrueForAll(Tiles(), Pouring));
 	}
 
 	[Fact]
