@@ -604,6 +604,10 @@ public class MechanicsTests : GameTest
 		Host.Frames(30);
 		Assert.False(card.tutMessage.enabled);
 		Assert.Null(card.collider);
+		Time.timeScale = 0;
+		Click(600, 100);
+		Assert.Equal(0, Time.timeScale); // a dismissed card no longer unpauses
+		Time.timeScale = 1;
 
 		Host.Trigger("Enter", hand.gameObject, level.player);
 		Assert.True(hand.linkedImage.renderer.enabled);

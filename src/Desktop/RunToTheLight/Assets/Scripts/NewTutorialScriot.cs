@@ -69,6 +69,7 @@ public class NewTutorialScriot : MonoBehaviour
 	private void PlayItAgain()
 	{
 		Time.timeScale = 1;
+		tutOn = false;
 		Invoke("TurnOffCard", tutTime);
 		Destroy(collider);
 		
