@@ -85,6 +85,10 @@ public class ControlsTests : LevelTest
 		Press(600, 200);
 		Assert.True(Velocity.x > 0 && Velocity.y == 0);
 		Assert.Equal(-1, level.eyes.transform.localScale.z);
+		Release(600, 200);
+		Press(100, 300);
+		Press(100, 300);
+		Assert.Equal(-1, Hands.GetInteger("RollDir")); // the drag below left no jump aimed
 	}
 
 	[Fact]

@@ -394,6 +394,7 @@ public class Mouse_Reader : MonoBehaviour
 			else
 			{//when not holding the mouse, shut off rolling
 				rollDirection = 0;
+				playerHasCommitedToSwiping = false;
 			}
 			
 			lastMousePosOnWorld = mousePosOnWorld;
