@@ -190,6 +190,10 @@ public class SwipeControlsTests : GameTest
 		Swipe(30, 0);
 		Assert.Equal(20 * 0.02f, player.velocity.x, 3);
 		Assert.Null(player.transform.parent);
+		player.velocity = Vector3.zero;
+		Swipe(0, -30);
+		Assert.Equal(0, player.velocity.x, 3); // nothing of the last swipe's direction
+		Assert.Equal(-80 * 0.02f, player.velocity.y, 3);
 	}
 }
 

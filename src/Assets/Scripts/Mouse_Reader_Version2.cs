@@ -164,6 +164,7 @@ public class Mouse_Reader_Version2 : MonoBehaviour
 				}
 				pointsRecorded = 0;
 				dragPointStore = new Vector2(0,0);
+				dragDirection = new Vector2(0,0);
 			}
 		}
 	}
