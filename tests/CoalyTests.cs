@@ -417,6 +417,7 @@ public class CanaryRescueTests : LevelTest
 	{
 		CanaryScript bird = level.canary.GetComponent<CanaryScript>();
 		bird.travelMarkersStart[1].gameObject.AddComponent<PutMarkNearCamera>().posFromCam = new Vector3(0, 2, 5);
+		bird.travelMarkersStart[1].collider.enabled = false;
 		Host.Frame();
 		Host.Collide("Enter", level.player, level.cage, new Vector3(-1, 0, 0), Vector3.zero, Vector3.zero);
 		Assert.True(level.canary.GetComponent<Animator>().GetBool("Freed"));
@@ -427,6 +428,8 @@ public class CanaryRescueTests : LevelTest
 		Assert.Equal(new Vector3(1, 0, 0), GameObject.Find("CageDoor").transform.rotation * Vector3.forward);
 		Assert.True(level.canary.transform.position.y > 2);
 		Host.Trigger("Enter", bird.travelMarkersStart[0].gameObject, level.canary);
+		Assert.True(bird.travelMarkersStart[1].collider.enabled); // on to the last start marker
+		Host.Trigger("Enter", bird.travelMarkersStart[1].gameObject, level.canary);
 		Host.Frames(55);
 		Host.Trigger("Enter", bird.travelMarkersEnd[0].gameObject, level.canary);
 		Host.Frame();

@@ -162,14 +162,14 @@ public class CanaryScript : MonoBehaviour {
 	}
 	void NextTarget()
 	{
-		if(currentMark < travelMarkersStart.Length - 1)
+		if(currentMark < travelMarkersStart.Length)
 		{
 			currentVelocity = FindSpeedToTarget(travelMarkersStart[currentMark].localPosition - transform.localPosition);
 			Debug.DrawLine(travelMarkersStart[currentMark].localPosition, transform.position, Color.blue, 10f);
 			travelMarkersStart[currentMark].collider.enabled = true;
 			currentMark ++;
 		}
-		else if(currentMark == travelMarkersStart.Length - 1)
+		else if(currentMark == travelMarkersStart.Length)
 		{
 			collider.enabled = false;
 			currentMark ++;
