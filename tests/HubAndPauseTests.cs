@@ -205,6 +205,8 @@ public class PauseMenuTests : GameTest
 		Assert.True(level.player.audio.mute);
 		Assert.False(level.soundBoard.audio.isPlaying);
 		Assert.Equal(0, PlayerPrefs.GetInt("MusicOn"));
+		Click(350, 260);
+		Assert.True(level.soundBoard.audio.isPlaying);
 		GameObject drop = Level.Make("Drop", new Vector3(0, 5, 0));
 		drop.AddComponent<AudioSource>();
 		drop.AddComponent<Rigidbody>();

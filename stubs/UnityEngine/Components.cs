@@ -56,6 +56,10 @@ namespace UnityEngine
 		public bool isPlaying { get { return enabled && startedAt >= 0 && clip != null && (loop || Time.realtimeSinceStartup - startedAt < clip.length); } }
 		public void Play() { if (enabled && clip != null) startedAt = Time.realtimeSinceStartup; }
 		public void Stop() { startedAt = -1; }
+
+		// As in Unity, enabling a Play On Awake source plays its clip, and disabling one stops it.
+		public bool playOnAwake = true;
+		internal override void Enabled() { if (!enabled) Stop(); else if (playOnAwake) Play(); }
 	}
 
 	public class ParticleSystem : Component

@@ -173,7 +173,11 @@ namespace UnityEngine
 
 	public class Behaviour : Component
 	{
-		public bool enabled = true;
+		bool on = true;
+		public bool enabled { get { return on; } set { if (on == value) return; on = value; Enabled(); } }
+
+		// What a component does when it is turned on or off.
+		internal virtual void Enabled() { }
 	}
 
 	public class MonoBehaviour : Behaviour
