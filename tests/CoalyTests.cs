@@ -417,7 +417,7 @@ public class CanaryRescueTests : LevelTest
 	{
 		CanaryScript bird = level.canary.GetComponent<CanaryScript>();
 		bird.travelMarkersStart[1].gameObject.AddComponent<PutMarkNearCamera>().posFromCam = new Vector3(0, 2, 5);
-		bird.travelMarkersStart[1].collider.enabled = false;
+		bird.travelMarkersStart[1].collider.enabled = false; // on only once the canary heads there
 		Host.Frame();
 		Host.Collide("Enter", level.player, level.cage, new Vector3(-1, 0, 0), Vector3.zero, Vector3.zero);
 		Assert.True(level.canary.GetComponent<Animator>().GetBool("Freed"));

@@ -125,7 +125,7 @@ public class GuiTextureMenuTests : GameTest
 		Click(530, 145);
 		Host.Frames(15);
 		Assert.Equal(MainMenuScript.screens.main, menu.currentScreen);
-		Assert.Equal(80f, menu.creditsButton.pixelInset.x);
+		Assert.Equal(80f, menu.creditsButton.pixelInset.x); // Credits is back home too
 		Click(250, 325);
 		Host.Frames(15);
 		Press(560, 385);
