@@ -223,6 +223,7 @@ public class CameraTests : LevelTest
 		Host.Frames(30);
 		Assert.Equal(Camera_Class.cameraState.followingPlayer, level.camera.GetComponent<Camera_Class>().currentState);
 		Assert.Equal(Vector3.forward, View.rotation * Vector3.forward);
+		Assert.Equal(Quaternion.identity, View.rotation); // not an all-zero rotation
 	}
 
 	[Fact]

@@ -189,7 +189,7 @@ public class Camera_Class : MonoBehaviour {
 			cameraShakeTimeLeft -= Time.deltaTime;
 			if (cameraShakeTimeLeft<=0){
 				currentState=cameraState.followingPlayer;
-				camera.transform.rotation = new Quaternion(0,0,0,0);
+				camera.transform.rotation = Quaternion.identity;
 			}
 			
 			cameraShakeSpeed *= cameraShakeSpeedDecreaseRate;
