@@ -58,6 +58,15 @@ public class ControlsTests : LevelTest
 	}
 
 	[Fact]
+	public void ADragALittleBelowCoalyJumpsWithNoUpwardPart()
+	{
+		Land();
+		Drag(400, 300, 500, 290);
+		Assert.True(Velocity.x > 0);
+		Assert.Equal(0, Velocity.y);
+	}
+
+	[Fact]
 	public void TooShortADragOrNoGroundCancelsTheJump()
 	{
 		Land();

@@ -302,7 +302,7 @@ public class Mouse_Reader : MonoBehaviour
 							rollDirection = 1;
 						}
 					}
-					else if (inputPos.y < thePlayer.transform.position.y)
+					else if (mousePosOnWorld.y < thePlayer.transform.position.y)
 					{
 						vectorToAddForceAt.y = 0f;
 					}
