@@ -611,9 +611,12 @@ public class MechanicsTests : GameTest
 
 		Host.Trigger("Enter", hand.gameObject, level.player);
 		Assert.True(hand.linkedImage.renderer.enabled);
+		GameObject rock = Level.Make("Rock", new Vector3(10, 0.5f, 0));
+		rock.AddComponent<BoxCollider>();
+		Host.Trigger("Enter", hand.gameObject, rock); // the hand keeps to Coaly
 		Host.Frames(15);
 		Assert.Equal(0.5f, hand.linkedImage.GetComponent<TrailRenderer>().time);
-		Assert.True(hand.linkedImage.transform.position.x > 0.05f);
+		Assert.InRange(hand.linkedImage.transform.position.x, 0.05f, 1);
 		Host.Trigger("Exit", hand.gameObject, level.player);
 		Host.Frame();
 		Assert.True(hand == null && hand.linkedImage == null);

@@ -121,9 +121,10 @@ public class tutorialMessage : MonoBehaviour {
 	}
 
 	void OnTriggerEnter(Collider other) {
-		if(other.gameObject.tag =="Player"){
-			linkedImage.renderer.enabled = true;
+		if(other.gameObject.tag !="Player"){
+			return;
 		}
+		linkedImage.renderer.enabled = true;
 		//this is where the check for which tutorial to initate is done.
 		if(thisTut == tutorialTypes.roll){
 			
