@@ -53,7 +53,7 @@ public class WinScreenScript : MonoBehaviour {
 		WMS.Victory (totalCanariesLastLevel, caughtCanariedLastLevel);
 		
 		
-		for (int i = 0; i < levels.Length; i++)
+		for (int i = 0; i < levels.Length - 1; i++)
 		{
 			if (lastLevelPlayed == levels[i])
 			{

@@ -65,6 +65,14 @@ public class WinScreenTests : GameTest
 		Click(100, 50);
 		Assert.Equal("LevelSelect", LastLoad);
 	}
+
+	[Fact]
+	public void AfterTheLastLevelListedTheScreenStillStartsAndMutesTheMusic()
+	{
+		PlayerPrefs.SetInt("MusicOn", 0);
+		Show("FinalVictoryScreen", 1, 1, 9, 0);
+		Assert.True(win.audio.mute);
+	}
 }
 
 // Job 8: the ending.
