@@ -319,6 +319,13 @@ public class BodyTests : LevelTest
 		level.player.transform.position = new Vector3(-1, 0.5f, 0);
 		Host.Frame();
 		Assert.Equal(new Vector3(-1, 0.5f, 0), level.player.transform.position);
+		// Killed and put back at the start by the level's reset, he is checked again.
+		level.player.SendMessage("TimeToDie");
+		level.state.currentState = FSM.gameState.reset;
+		Host.Frame();
+		level.player.transform.position = new Vector3(4, 0.5f, 0);
+		Host.Frame();
+		Assert.Equal(new Vector3(0, 0.5f, 0), level.player.transform.position);
 	}
 
 	[Fact]
@@ -332,8 +339,13 @@ public class BodyTests : LevelTest
 		Host.Collide("Enter", level.player, wall, new Vector3(-1, 0, 0), new Vector3(0.5f, 0.5f, 0), Velocity);
 		Assert.Equal(0, Velocity.x);
 		Assert.True(Velocity.y > 6);
+		level.player.transform.position += new Vector3(0, 0.5f, 0); // level with the top of the wall
 		Host.Collide("Exit", level.player, wall, new Vector3(-1, 0, 0), Vector3.zero, Vector3.zero);
+		Assert.Equal(0, Velocity.x); // the boost waits till he is above the wall
+		Host.Frame();
 		Assert.Equal(3.07f, Velocity.x, 2);
+		Host.Frames(10);
+		Assert.Equal(3.07f, Velocity.x, 2); // once
 	}
 
 	[Fact]

@@ -104,7 +104,7 @@ public class Player_Velocity_Limits : MonoBehaviour {
 
 
 	float WhereWillItBeOnTheYInXMetres(float uy, float sx, float ux, float ay){
-		float velocity = ( uy* (sx/ ux) + ay* (sx / ux) );//sy/sx = (uy/ux) + ( (ay*st)/sx )
+		float velocity = ( uy* (sx/ ux) + ay* (sx / ux) * (sx / ux) );//sy/sx = (uy/ux) + ( (ay*st)/sx )
 
 		return velocity;
 	}
@@ -152,7 +152,7 @@ public class Player_Velocity_Limits : MonoBehaviour {
 					metresAfterCollisionToCheck = -.5f;
 				}
 				yPosAtXMetresAfterCollision = WhereWillItBeOnTheYInXMetres (
-                    collision.relativeVelocity.y,metresAfterCollisionToCheck, collision.relativeVelocity.x, .5f /Physics.gravity.y);
+                    collision.relativeVelocity.y,metresAfterCollisionToCheck, collision.relativeVelocity.x, .5f *Physics.gravity.y);
  			if (!Physics.Linecast (new Vector3 (transform.position.x + metresAfterCollisionToCheck, transform.position.y + yPosAtXMetresAfterCollision, -1),
       new Vector3 (transform.position.x + metresAfterCollisionToCheck, transform.position.y + yPosAtXMetresAfterCollision,  1))) {
 					velocityHolder = rigidbody.velocity;
@@ -215,18 +215,18 @@ public class Player_Velocity_Limits : MonoBehaviour {
 					//one is one block up plus 20% of the ones block up
 
 				
-					howLongTillAbovePlatform = collider.transform.position.y - transform.position.y + .5f;
+					howLongTillAbovePlatform = collision.collider.transform.position.y - transform.position.y + .5f;
 					
 					timeTillAboveWall = MathsFunctions.QuadraticEquation(Physics.gravity.y* .5f, rigidbody.velocity.y, -howLongTillAbovePlatform, 1);
 					if (float.IsNaN(timeTillAboveWall)){
 						
 						rigidbody.constraints =RigidbodyConstraints.FreezePositionZ| RigidbodyConstraints.FreezeRotationX| RigidbodyConstraints.FreezeRotationY;
 						rigidbody.drag = 0;
+						AddForceAtTopOfPlatform(); //now its back to dropping down
 					}else{
 						aboutToBoostAtTopOfJump = true;
 					}
 					slidingUp = false;
-					AddForceAtTopOfPlatform(); //now its back to dropping down
 				}
 			}else{ //when player is going down and hits a wall
 				slidingUp = false;
@@ -245,6 +245,7 @@ public class Player_Velocity_Limits : MonoBehaviour {
 	private void TimeToNotBeDead(Vector3 spawnPoint){
 		positionHolder =spawnPoint; //so it gives it a bit of time to go there before calculating spawn point problems
 		transform.position = spawnPoint;
+		stillAlive = true;
 
 	}
 	private void Smash(){
