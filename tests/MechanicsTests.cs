@@ -94,6 +94,8 @@ public class MechanicsTests : GameTest
 		Burnable_Object_Script box = Burnable("Box", new Vector3(-4, 1, 0));
 		Burnable_Object_Script other = Burnable("Other", new Vector3(-5, 1, 0));
 		other.howLongItTakesToLight = 0.5f;
+		other.audioSource = other.audio;
+		other.soundBurn = new AudioClip(1);
 		GameObject water = Trigger("Water", new Vector3(-4, 2, 0), "Water");
 		Host.Frame();
 		box.SendMessage("SetOnFire");
@@ -103,9 +105,11 @@ public class MechanicsTests : GameTest
 		Host.Frames(10);
 		Assert.True(other.onFire);
 
+		Assert.True(other.audio.isPlaying && other.audio.clip == other.soundBurn);
 		Host.Trigger("Stay", other.gameObject, water);
 		Assert.False(other.onFire);
 		Assert.True(other.steam.isPlaying);
+		Assert.False(other.audio.isPlaying); // no burning sound once out
 		other.SendMessage("SetOnFire");
 		Assert.False(other.onFire);
 		Host.Trigger("Exit", other.gameObject, water);

@@ -236,6 +236,10 @@ public class Burnable_Object_Script : MonoBehaviour {
 		TurnParticlesOff(fireGlow);
 		TurnParticlesOff(smokeParticles);
 		TurnParticlesOff(fireParticles);
+		if(audioSource != null)
+		{
+			audioSource.Stop();
+		}
 		
 		TurnParticlesOn(steam);
 	}
