@@ -61,6 +61,11 @@ public class ValveScript : MonoBehaviour {
 		
 		waterTiles = new GameObject[waterLength];
 		
+		if (hit.collider == null)
+		{
+			hitObject = null;
+			return;
+		}
 		hitObject = hit.collider.gameObject;
 		hitObjectPos = hitObject.transform.position;
 		

@@ -233,6 +233,13 @@ public class MechanicsTests : GameTest
 		Assert.True(System.Array.TrueForAll(Tiles(), t => !t.isItOn));
 		Host.Trigger("Exit", button.gameObject, weight);
 		Assert.True(System.Array.TrueForAll(Tiles(), Pouring));
+		// With nothing below, no column; when the ground is back, it pours again.
+		level.ground.transform.position += new Vector3(30, 0, 0);
+		Host.Frames(2);
+		Assert.Empty(Tiles());
+		level.ground.transform.position -= new Vector3(30, 0, 0);
+		Host.Frames(2);
+		Assert.Equal(5, Tiles().Length);
 	}
 
 	[Fact]
