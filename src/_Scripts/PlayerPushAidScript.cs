@@ -69,14 +69,14 @@ public class PlayerPushAidScript : MonoBehaviour {
 			recentlyTouchedPlayer = true;
 			touchingPlayer = false;
 		}
+		if (other.gameObject.tag=="ButtonBottom"){
+			touchingButton = false;
+		}
 
 		if (touchingButton && !touchingPlayer){
 			rigidbody.drag = dragWhileOnButton;
 		}else{
 			rigidbody.drag = normalDrag;
-		}
-		if (other.gameObject.tag=="ButtonBottom"){
-			touchingButton = false;
 		}
 	}
 	void OnTriggerEnter(Collider other){

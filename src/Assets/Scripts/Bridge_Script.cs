@@ -25,7 +25,7 @@ public class Bridge_Script : MonoBehaviour
 
         for (int howManyBridgeChunks = 0; howManyBridgeChunks < distanceToOtherEnd; howManyBridgeChunks++)
         {
-            tempChunk = Instantiate(bridgeChunk[Mathf.FloorToInt(Random.Range(0f, bridgeChunk.Length))], new Vector3(transform.position.x + howManyBridgeChunks + 1, transform.position.y, transform.position.z), Quaternion.identity) as GameObject;
+            tempChunk = Instantiate(bridgeChunk[Mathf.FloorToInt(Random.Range(0, bridgeChunk.Length))], new Vector3(transform.position.x + howManyBridgeChunks + 1, transform.position.y, transform.position.z), Quaternion.identity) as GameObject;
             tempChunk.SendMessage("LearnBoss", this.gameObject);
             tempChunk.transform.parent = this.gameObject.transform;
         }

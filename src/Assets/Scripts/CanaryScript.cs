@@ -101,7 +101,7 @@ public class CanaryScript : MonoBehaviour {
 	}
 	void SendMarkAbovePlayer(Transform ggg)
 	{
-		ggg.transform.position = new Vector3(player.transform.position.x, player.transform.position.y, player.transform.position.z + heightEndMarkGoesAbovePlayer);;
+		ggg.transform.position = new Vector3(player.transform.position.x, player.transform.position.y + heightEndMarkGoesAbovePlayer, player.transform.position.z);;
 	}
 	Vector3 FindSpeedToTarget(Vector3 target)
 	{

@@ -235,7 +235,7 @@ public class Camera_Class : MonoBehaviour {
 		{
 			gameObject.GetComponent<Mouse_Reader>().LoseControl();
 			currentState = cameraState.freePan;
-			scrollInputLastFrame = Input.mousePosition;
+			scrollInputLastFrame = ConvertScreenPositionToWorldPosition(Input.mousePosition);
 		}else if(currentState==cameraState.freePan)
 		{
 			/*Camera scroll code, 

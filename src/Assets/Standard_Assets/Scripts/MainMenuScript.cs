@@ -98,7 +98,7 @@ public class MainMenuScript : MonoBehaviour {
 	void Update () {
 		if(currentScreen == screens.main)
 		{
-			if(Input.GetMouseButton(0))
+			if(Input.GetMouseButtonDown(0))
 			{
 				if(CheckInRect(Input.mousePosition, levelSelectButton.pixelInset))
 				{
@@ -149,7 +149,7 @@ public class MainMenuScript : MonoBehaviour {
 		}
 		else if(currentScreen == screens.levels)
 		{
-			if(Input.GetMouseButton(0))
+			if(Input.GetMouseButtonDown(0))
 			{
 				if(CheckInRect(Input.mousePosition, level01Button.pixelInset))
 				{
@@ -181,7 +181,7 @@ public class MainMenuScript : MonoBehaviour {
 		}
 		else if(currentScreen == screens.credits)
 		{
-			if(Input.GetMouseButton(0))
+			if(Input.GetMouseButtonDown(0))
 			{
 				if(CheckInRect(Input.mousePosition, backButton.pixelInset))
 				{
@@ -324,12 +324,12 @@ public class MainMenuScript : MonoBehaviour {
 			level03Button.pixelInset = new Rect(Screen.width * level03ButtonScreenPercentage.x, Screen.height * level03ButtonScreenPercentage.y, level03ButtonSize.y*1.6976744f, level03ButtonSize.y);
 			level04Button.pixelInset = new Rect(Screen.width * level04ButtonScreenPercentage.x, Screen.height * level04ButtonScreenPercentage.y, level04ButtonSize.y*1.6976744f, level04ButtonSize.y);
 			
-			creditsTitle.pixelInset = new Rect(Screen.width * creditsTitleScreenPercentage.x + scrolledAmount, Screen.height * creditsTitleScreenPercentage.y, creditsTitleSize.x, creditsTitleSize.y);
-			creditsAlex.pixelInset = new Rect(Screen.width * creditsAlexScreenPercentage.x + scrolledAmount, Screen.height * creditsAlexScreenPercentage.y, creditsAlexSize.x, creditsAlexSize.y);
-			creditsBec.pixelInset = new Rect(Screen.width * creditsBecScreenPercentage.x + scrolledAmount, Screen.height * creditsBecScreenPercentage.y, creditsBecSize.x, creditsBecSize.y);
-			creditsBecky.pixelInset = new Rect(Screen.width * creditsBeckyScreenPercentage.x + scrolledAmount, Screen.height * creditsBeckyScreenPercentage.y, creditsBeckySize.x, creditsBeckySize.y);
-			creditsElliot.pixelInset = new Rect(Screen.width * creditsElliotScreenPercentage.x + scrolledAmount, Screen.height * creditsElliotScreenPercentage.y, creditsElliotSize.x, creditsElliotSize.y);
-			creditsSean.pixelInset = new Rect(Screen.width * creditsSeanScreenPercentage.x + scrolledAmount, Screen.height * creditsSeanScreenPercentage.y, creditsSeanSize.x, creditsSeanSize.y);
+			creditsTitle.pixelInset = new Rect(Screen.width * creditsTitleScreenPercentage.x, Screen.height * creditsTitleScreenPercentage.y, creditsTitleSize.x, creditsTitleSize.y);
+			creditsAlex.pixelInset = new Rect(Screen.width * creditsAlexScreenPercentage.x, Screen.height * creditsAlexScreenPercentage.y, creditsAlexSize.x, creditsAlexSize.y);
+			creditsBec.pixelInset = new Rect(Screen.width * creditsBecScreenPercentage.x, Screen.height * creditsBecScreenPercentage.y, creditsBecSize.x, creditsBecSize.y);
+			creditsBecky.pixelInset = new Rect(Screen.width * creditsBeckyScreenPercentage.x, Screen.height * creditsBeckyScreenPercentage.y, creditsBeckySize.x, creditsBeckySize.y);
+			creditsElliot.pixelInset = new Rect(Screen.width * creditsElliotScreenPercentage.x, Screen.height * creditsElliotScreenPercentage.y, creditsElliotSize.x, creditsElliotSize.y);
+			creditsSean.pixelInset = new Rect(Screen.width * creditsSeanScreenPercentage.x, Screen.height * creditsSeanScreenPercentage.y, creditsSeanSize.x, creditsSeanSize.y);
 			
 			
 			

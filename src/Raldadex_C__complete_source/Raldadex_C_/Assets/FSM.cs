@@ -175,6 +175,9 @@ public class FSM : MonoBehaviour {
 			Transform thePillarToCreate = Instantiate(pillarType, brokenPillarsPosition[i] , brokenPillarsRotation[i]) as Transform;
 		}
 		pillarNumber = 0;
+		brokenPillarsPosition.Clear();
+		brokenPillarsRotation.Clear();
+		brokenPillarsScale.Clear();
 	}
 
 	void ResetEachBarrel ()

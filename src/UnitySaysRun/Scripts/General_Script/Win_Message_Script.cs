@@ -42,6 +42,6 @@ public class Win_Message_Script : MonoBehaviour {
 
 		// Chooses a random message from the winTextSelection array
 		guiText.text = winTextSelection[Mathf.FloorToInt(Random.Range(0, winTextSelection.Length))];
-		print(winTextSelection[Mathf.FloorToInt(Random.Range(0, winTextSelection.Length))]);
+		print(guiText.text);
 	}
 }
