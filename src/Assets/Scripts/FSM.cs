@@ -50,7 +50,7 @@ public class FSM : MonoBehaviour {
 	public float canaryHeight;
 	GameObject[] canaries;
 	string[] canarySaveStrings;
-	int totalCanaries;
+	int totalCanariesSaved;
 	List<string> canarySavStringsToStore;
 	
 	public AudioClip whs;
@@ -58,7 +58,7 @@ public class FSM : MonoBehaviour {
 	
 	void Start () {
 		
-		totalCanaries=PlayerPrefs.GetInt("TotalCanariesSaved",0);
+		totalCanariesSaved=PlayerPrefs.GetInt("TotalCanariesSaved",0);
 		
 		totalCannaries = GameObject.FindGameObjectsWithTag("Canary").Length;
 		
@@ -172,7 +172,7 @@ public class FSM : MonoBehaviour {
 	{
 		for (int i = 0; i < pillarNumber; ++i)
 		{
-			Transform thePillarToCreate = Instantiate(pillarType, brokenPillarsPosition[i] , brokenPillarsRotation[i]) as Transform;
+			Instantiate(pillarType, brokenPillarsPosition[i] , brokenPillarsRotation[i]);
 		}
 		pillarNumber = 0;
 		brokenPillarsPosition.Clear();
@@ -233,7 +233,7 @@ public class FSM : MonoBehaviour {
 			PlayerPrefs.SetString ("LastLevelPlayed",Application.loadedLevelName);
 			PlayerPrefs.SetInt ("TotalCanariesLastLevel",canaries.Length);
 			
-			PlayerPrefs.SetInt ("TotalCanariesSaved",totalCanaries);
+			PlayerPrefs.SetInt ("TotalCanariesSaved",totalCanariesSaved);
 			PlayerPrefs.Save();
 		}
 		
@@ -243,7 +243,7 @@ public class FSM : MonoBehaviour {
 	{
 		canaryGUIs[currentCannaries].texture = canaryFull;
 		currentCannaries++;
-		totalCanaries++;
+		totalCanariesSaved++;
 	}
 	public void SaveCanary(GameObject c)
 	{
@@ -265,7 +265,7 @@ public class FSM : MonoBehaviour {
 			{
 				Destroy(canaries[i]);
 				CanaryFreed();
-				totalCanaries--; // already in the saved total
+				totalCanariesSaved--; // already in the saved total
 			}
 		}
 	}
