@@ -99,9 +99,9 @@ public class CanaryScript : MonoBehaviour {
 		FakeAddVelocity(currentVelocity);
 		transform.LookAt(transform.position - currentVelocity);
 	}
-	void SendMarkAbovePlayer(Transform ggg)
+	void SendMarkAbovePlayer(Transform mark)
 	{
-		ggg.transform.position = new Vector3(player.transform.position.x, player.transform.position.y + heightEndMarkGoesAbovePlayer, player.transform.position.z);;
+		mark.transform.position = new Vector3(player.transform.position.x, player.transform.position.y + heightEndMarkGoesAbovePlayer, player.transform.position.z);
 	}
 	Vector3 FindSpeedToTarget(Vector3 target)
 	{
@@ -148,11 +148,11 @@ public class CanaryScript : MonoBehaviour {
 		player.SendMessage("GetHappy");
 		flying = true;
 		NextTarget();
-		for(int ggg = 0; ggg < travelMarkersStart.Length; ggg ++)
+		for(int i = 0; i < travelMarkersStart.Length; i ++)
 		{
-			if(travelMarkersStart[ggg].GetComponent<PutMarkNearCamera>())
+			if(travelMarkersStart[i].GetComponent<PutMarkNearCamera>())
 			{
-				travelMarkersStart[ggg].GetComponent<PutMarkNearCamera>().GoToCam();
+				travelMarkersStart[i].GetComponent<PutMarkNearCamera>().GoToCam();
 			}
 		}
 	}
