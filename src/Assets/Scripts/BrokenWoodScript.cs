@@ -5,7 +5,7 @@ public class BrokenWoodScript : MonoBehaviour
 	public GameObject[] colliders;
 	public float timeTillCollidersAreGone;
 	public float timeTillItsAllGone;
-	float timeLeftTillCollidersAreGone;
+	float timeSinceBroken;
 	int gameObjectToDestroy;
 	public float pauseBetweenColliderDeletion;
 	bool collidersGone;
@@ -20,33 +20,33 @@ public class BrokenWoodScript : MonoBehaviour
 		}
 
 		player = GameObject.Find("The_Player");
-		for(int jjj = 0; jjj < colliders.Length; jjj ++)
+		for(int i = 0; i < colliders.Length; i ++)
 		{
-			Physics.IgnoreCollision(colliders[jjj].collider, player.collider);
+			Physics.IgnoreCollision(colliders[i].collider, player.collider);
 		}
 		gameObjectToDestroy = colliders.Length - 1;
 	}
 
 	void Update () 
 	{
-		timeLeftTillCollidersAreGone += Time.deltaTime;
-		if(timeLeftTillCollidersAreGone > timeTillItsAllGone)
+		timeSinceBroken += Time.deltaTime;
+		if(timeSinceBroken > timeTillItsAllGone)
 		{
 			Destroy(colliders[gameObjectToDestroy]);
 			gameObjectToDestroy --;
-			timeLeftTillCollidersAreGone -= pauseBetweenColliderDeletion;
+			timeSinceBroken -= pauseBetweenColliderDeletion;
 			if(gameObjectToDestroy < 0)
 			{
 				Destroy(this.gameObject);
 			}
 		}
-		else if(timeLeftTillCollidersAreGone > timeTillCollidersAreGone && !collidersGone)
+		else if(timeSinceBroken > timeTillCollidersAreGone && !collidersGone)
 		{
 			collidersGone = true;
-			for(int h = 0; h < colliders.Length; h ++)
+			for(int i = 0; i < colliders.Length; i ++)
 			{
-				Destroy(colliders[h].rigidbody);
-				Destroy(colliders[h].collider);
+				Destroy(colliders[i].rigidbody);
+				Destroy(colliders[i].collider);
 			}
 		}
 	}
