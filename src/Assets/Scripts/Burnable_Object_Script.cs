@@ -10,8 +10,6 @@ public class Burnable_Object_Script : MonoBehaviour {
 	float materialColour;
 	public float burnSpeed;
 	public GameObject brokenModel;
-	GameObject tempBrokenModel;
-	Renderer[] tempBrokenRenderers;
 	GameObject cam;
 	
 	bool touchingPlayer;
@@ -49,11 +47,7 @@ public class Burnable_Object_Script : MonoBehaviour {
 		{
 			
 			
-				tempBrokenModel = Instantiate(brokenModel, transform.position, transform.localRotation) as GameObject;
-				tempBrokenRenderers = tempBrokenModel.GetComponentsInChildren<Renderer>();
-				foreach(Renderer rrr in tempBrokenRenderers)
-				{
-				}
+				Instantiate(brokenModel, transform.position, transform.localRotation);
 
 				if(touchingAButton)
 				{
