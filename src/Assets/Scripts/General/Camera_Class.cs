@@ -367,11 +367,11 @@ public class Camera_Class : MonoBehaviour {
 		whereItsLooking.y = whereItsLooking2.y;
 	}
 	
-	public void MoveTo(Vector3 posi, float mb, float mei, float meo, GameObject focusPoint){
-		targetPosition = posi;
-		timeToCompletePan = mb;
-		moveSpeedEasein = mei;
-		moveSpeedEaseOut = meo;
+	public void MoveTo(Vector3 position, float timeToPan, float easeIn, float easeOut, GameObject focusPoint){
+		targetPosition = position;
+		timeToCompletePan = timeToPan;
+		moveSpeedEasein = easeIn;
+		moveSpeedEaseOut = easeOut;
 		
 		moveSpeed.x = (targetPosition.x-transform.position.x)/timeToCompletePan;
 		moveSpeed.y = (targetPosition.y-transform.position.y)/timeToCompletePan;
