@@ -55,15 +55,15 @@ public class IndividualCanaryInSwarmScript : MonoBehaviour {
 	Vector3 RandomiseSpeed(float a1, float a2, float b1, float b2)
 	{
 		Vector3 toReturn;
-		float thing1 = Random.Range(a1,a2);
-		float thing2 = Random.Range(b1,b2);
+		float verticalAngle = Random.Range(a1,a2);
+		float horizontalAngle = Random.Range(b1,b2);
 		
 		
 		
-		toReturn.y = Mathf.Sin(thing1) * speed;
-		float howManyFromShadow = Mathf.Cos(thing1) * speed; 
-		toReturn.x = Mathf.Sin(thing2) * howManyFromShadow;
-		toReturn.z = Mathf.Cos(thing2) * howManyFromShadow;
+		toReturn.y = Mathf.Sin(verticalAngle) * speed;
+		float howManyFromShadow = Mathf.Cos(verticalAngle) * speed; 
+		toReturn.x = Mathf.Sin(horizontalAngle) * howManyFromShadow;
+		toReturn.z = Mathf.Cos(horizontalAngle) * howManyFromShadow;
 		
 		return toReturn;
 	}
