@@ -48,7 +48,7 @@ public class Player_Velocity_Limits : MonoBehaviour {
 
 	private float yPosAtXMetresAfterCollision;
 
-	private float howLongTillAbovePlatform;
+	private float heightTillAbovePlatform;
 
 	// Use this for initialization
 	void Start () {
@@ -104,9 +104,7 @@ public class Player_Velocity_Limits : MonoBehaviour {
 
 
 	float WhereWillItBeOnTheYInXMetres(float uy, float sx, float ux, float ay){
-		float velocity = ( uy* (sx/ ux) + ay* (sx / ux) * (sx / ux) );//sy/sx = (uy/ux) + ( (ay*st)/sx )
-
-		return velocity;
+		return ( uy* (sx/ ux) + ay* (sx / ux) * (sx / ux) );//sy/sx = (uy/ux) + ( (ay*st)/sx )
 	}
 	public void SetXForce(float x){
 		xForceAtJump = x;
@@ -215,9 +213,9 @@ public class Player_Velocity_Limits : MonoBehaviour {
 					//one is one block up plus 20% of the ones block up
 
 				
-					howLongTillAbovePlatform = collision.collider.transform.position.y - transform.position.y + .5f;
+					heightTillAbovePlatform = collision.collider.transform.position.y - transform.position.y + .5f;
 					
-					timeTillAboveWall = MathsFunctions.QuadraticEquation(Physics.gravity.y* .5f, rigidbody.velocity.y, -howLongTillAbovePlatform, 1);
+					timeTillAboveWall = MathsFunctions.QuadraticEquation(Physics.gravity.y* .5f, rigidbody.velocity.y, -heightTillAbovePlatform, 1);
 					if (float.IsNaN(timeTillAboveWall)){
 						
 						rigidbody.constraints =RigidbodyConstraints.FreezePositionZ| RigidbodyConstraints.FreezeRotationX| RigidbodyConstraints.FreezeRotationY;
