@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-// Jobs 9 to 14: Coaly, the camera, the level and the canaries, in level1 as the example builds it.
+// Coaly, the camera, the level and the canaries, in level1 as the example builds it.
 // Coaly stands at (0, 0.5) in the middle of the 800x600 screen; a pixel is 0.01925 units there.
 public abstract class LevelTest : GameTest
 {
@@ -28,7 +28,7 @@ public abstract class LevelTest : GameTest
 	protected Animator Hands { get { return level.hands.GetComponent<Animator>(); } }
 }
 
-// Job 9: Coaly's controls.
+// Coaly's controls.
 public class ControlsTests : LevelTest
 {
 	[Fact]
@@ -117,7 +117,7 @@ public class ControlsTests : LevelTest
 	}
 }
 
-// Job 9 on a mobile platform: the same jump from a touch.
+// Coaly's controls on a mobile platform: the same jump from a touch.
 public class TouchControlsTests : LevelTest
 {
 	public TouchControlsTests() : base(true) { }
@@ -137,7 +137,7 @@ public class TouchControlsTests : LevelTest
 	}
 }
 
-// Job 10: the swipe controls.
+// The swipe controls.
 public class SwipeControlsTests : GameTest
 {
 	Mouse_Reader_Version2 swipe;
@@ -206,7 +206,7 @@ public class SwipeControlsTests : GameTest
 	}
 }
 
-// Job 11: the camera.
+// The camera.
 public class CameraTests : LevelTest
 {
 	Transform View { get { return level.camera.transform; } }
@@ -249,7 +249,7 @@ public class CameraTests : LevelTest
 	}
 }
 
-// Job 11: the opening pan, with its marks set before the level starts.
+// The opening pan, with its marks set before the level starts.
 public class OpeningPanTests : GameTest
 {
 	[Fact]
@@ -285,7 +285,7 @@ public class OpeningPanTests : GameTest
 	}
 }
 
-// Job 12: Coaly's body.
+// Coaly's body.
 public class BodyTests : LevelTest
 {
 	bool PlayingOneOf(AudioClip[] clips) { return level.player.audio.isPlaying && System.Array.IndexOf(clips, level.player.audio.clip) >= 0; }
@@ -381,7 +381,7 @@ public class BodyTests : LevelTest
 	}
 }
 
-// Job 13: the level state.
+// The level state.
 public class LevelStateTests : GameTest
 {
 	[Fact]
@@ -431,7 +431,7 @@ public class LevelStateTests : GameTest
 	}
 }
 
-// Job 14: the canary rescue.
+// The canary rescue.
 public class CanaryRescueTests : LevelTest
 {
 	[Fact]
@@ -476,7 +476,7 @@ public class CanaryRescueTests : LevelTest
 	}
 }
 
-// Job 14: the cage of a canary saved before.
+// The cage of a canary saved before.
 public class EmptyCageTests : GameTest
 {
 	[Fact]

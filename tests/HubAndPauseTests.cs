@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-// Job 4: the level-select hub. Ten doors stand on the hub 10 units in front of the camera,
+// The level-select hub. Ten doors stand on the hub 10 units in front of the camera,
 // three apart, so door i is seen at about x = 400 + 156 i on an 800x600 screen.
 public class HubTests : GameTest
 {
@@ -131,7 +131,7 @@ public class HubTests : GameTest
 	}
 }
 
-// Job 6: the pause menu, in level1 as the example builds it, and in the hub.
+// The pause menu, in level1 as the example builds it, and in the hub.
 public class PauseMenuTests : GameTest
 {
 	Level level;

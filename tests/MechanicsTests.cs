@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-// Jobs 15 to 24: the level mechanics, in level1 as the example builds it.
+// The level mechanics, in level1 as the example builds it.
 public class MechanicsTests : GameTest
 {
 	Level level;
@@ -59,7 +59,7 @@ public class MechanicsTests : GameTest
 		return g;
 	}
 
-	// Job 15: fire.
+	// Fire.
 	[Fact]
 	public void BurningWoodSetsWhatItTouchesAlightThenBurnsOutIntoItsBrokenModelFreeingTheButton()
 	{
@@ -212,7 +212,7 @@ public class MechanicsTests : GameTest
 	static Water_tile_script[] Tiles() { return (Water_tile_script[])Object.FindObjectsOfType(typeof(Water_tile_script)); }
 	static bool Pouring(Water_tile_script tile) { return tile.isItOn && tile.renderer.enabled && tile.tag == "Water"; }
 
-	// Job 16: water.
+	// Water.
 	[Fact]
 	public void AValvePoursWaterDownToTheGroundAndAButtonOfItsColourTurnsItOffWhilePressed()
 	{
@@ -324,7 +324,7 @@ public class MechanicsTests : GameTest
 		Assert.Equal(new Vector3(2, 2, 2), springs[2].transform.localScale);
 	}
 
-	// Job 17: oil.
+	// Oil.
 	[Fact]
 	public void AButtonTurnsAnOilValveOnAndItsDropsLeavePuddlesAndOilBarrels()
 	{
@@ -390,7 +390,7 @@ public class MechanicsTests : GameTest
 
 	static GameObject With<T>(GameObject g) where T : Component, new() { g.AddComponent<T>(); return g; }
 
-	// Job 18: TNT.
+	// TNT.
 	[Fact]
 	public void FireStartsTheCountdownThroughTheClockNumbersAndTheBlastBreaksTheBoulder()
 	{
@@ -438,7 +438,7 @@ public class MechanicsTests : GameTest
 		Assert.True(bomb.endLevelRock.rockStates[1].enabled);
 	}
 
-	// Job 19: bridges.
+	// Bridges.
 	[Fact]
 	public void ABridgeLaysChunksAndRopesAndWaterOrFireOnOneChunkReachesThemAll()
 	{
@@ -480,7 +480,7 @@ public class MechanicsTests : GameTest
 		Assert.True(System.Array.TrueForAll(chunks, c => c.onFire));
 	}
 
-	// Job 20: rope.
+	// Rope.
 	[Fact]
 	public void SomethingBurningBurnsTheRopeThroughAndItsLoadDrops()
 	{
@@ -520,7 +520,7 @@ public class MechanicsTests : GameTest
 		Assert.Null(bit.GetComponent<HingeJoint>());
 	}
 
-	// Job 22: carts.
+	// Carts.
 	[Fact]
 	public void TheLevelStartsWithCoalyInACartLaunchedWhenItHitsItsBuffer()
 	{
@@ -588,7 +588,7 @@ public class MechanicsTests : GameTest
 		Assert.Equal(-0.02f, track.transform.position.x, 3);
 	}
 
-	// Job 23: tutorials.
+	// Tutorials.
 	[Fact]
 	public void EnteringATutorialAreaShowsItsCardAndPausesUntilAClickAndLeavingRemovesIt()
 	{
@@ -657,7 +657,7 @@ public class MechanicsTests : GameTest
 		Assert.Equal(new Rect(-50, 190, 100, 100), timer.clockUI.pixelInset);
 	}
 
-	// Job 24: level dressing.
+	// Level dressing.
 	[Fact]
 	public void WallTilesGetRandomMeshesAndBecomeGroundAndRocksAreScattered()
 	{

@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-// Job 1: the title menu.
+// The title menu.
 public class TitleMenuTests : GameTest
 {
 	MainMenuController menu;
@@ -82,7 +82,7 @@ public class TitleMenuTests : GameTest
 	}
 }
 
-// Job 2: the GUI-texture menu. Button rectangles are measured from the middle of the screen.
+// The GUI-texture menu. Button rectangles are measured from the middle of the screen.
 public class GuiTextureMenuTests : GameTest
 {
 	MainMenuScript menu;
@@ -133,7 +133,7 @@ public class GuiTextureMenuTests : GameTest
 	}
 }
 
-// Job 3: the intro animatic.
+// The intro animatic.
 public class IntroTests : GameTest
 {
 	IntroAnimationScript intro;
@@ -168,7 +168,7 @@ public class IntroTests : GameTest
 	}
 }
 
-// Job 5: the delete-saves screen.
+// The delete-saves screen.
 public class DeleteSavesTests : GameTest
 {
 	public DeleteSavesTests() : base("PlayThisToDeleteAllSaves")

@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-// Job 7: the win screen. A click below a fifth of the screen's height is on its buttons.
+// The win screen. A click below a fifth of the screen's height is on its buttons.
 public class WinScreenTests : GameTest
 {
 	WinScreenScript win;
@@ -75,7 +75,7 @@ public class WinScreenTests : GameTest
 	}
 }
 
-// Job 8: the ending.
+// The ending.
 public class EndingTests : GameTest
 {
 	[Fact]
