@@ -1,6 +1,6 @@
 using UnityEngine;
 
-// The start: Unity's part for one level. It builds level1 from the real scripts, plays a short
+// Unity's part for one level. It builds level1 from the real scripts, plays a short
 // session from input and contacts, and prints what the scripts did.
 public static class Program
 {
